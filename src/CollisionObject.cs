@@ -17,16 +17,16 @@ namespace FlickHockey
     }
 
     /// <summary>
-    /// An interface for collision objects which will allow them to be used
+    /// An abstract base for collision objects which will allow them to be used
     /// in collision tests.
     /// </summary>
-    public interface CollisionObject
+    public abstract class CollisionObject
     {
         /// <summary>
         /// The object is passed by ref, so a callee may replace the caller's reference.
         /// </summary>
-        void CheckCollision (ref CollisionObject collisionObject, float gameTime);
-        void SetCollisionOccured (bool state);
-        bool CollisionOccured ();
+        public abstract void CheckCollision (ref CollisionObject collisionObject, float gameTime);
+        public abstract void SetCollisionOccured (bool state);
+        public abstract bool CollisionOccured ();
     }
 }

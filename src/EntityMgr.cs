@@ -27,11 +27,11 @@ namespace FlickHockey
 		{
 			switch( state )
 			{
-				case EntityState.STATIC:
+				case EntityState.kESStatic:
 					ms_staticEntities.Add( entity );
 					break;
-				case EntityState.DYNAMIC:
-				// Any state other than STATIC is treated as dynamic.
+				case EntityState.kESDynamic:
+				// Any state other than kESStatic is treated as dynamic.
 				default:
 					ms_dynamicEntities.Add( entity );
 					break;
@@ -40,7 +40,7 @@ namespace FlickHockey
 		
 		public static List<Entity> Entities( EntityState state )
 		{
-			if( state == EntityState.STATIC)
+			if( state == EntityState.kESStatic)
 			{
 				return ms_staticEntities;
 			}
@@ -184,11 +184,11 @@ namespace FlickHockey
 						source.Position = collision.m_entity0.Pos();
 						if( collision.m_entity1 != null )
 						{
-							source.Play(SoundID.SE_PUCK);
+							source.Play((int)SoundId.kPaddleHit);
 						}
 						else
 						{
-							source.Play(SoundID.SE_WALL);
+							source.Play((int)SoundId.kCushionHit);
 						}
 
 						if(collision.m_entity1 != null )

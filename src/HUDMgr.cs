@@ -979,7 +979,7 @@ namespace FlickHockey
 			float y = frameBuffer.Height*0.5f;
 			int rotation;
 			float x1, y1, x2, y2, x3, y3, x4, y4;
-			if (AppMain.Game().gameType == Game.GameType.kSinglePlayer && (int)AppMain.Game().ViewMode == (int)Game.ViewModeType.kTopDown)
+			if (AppMain.Game().gameType == Game.GameType.kSinglePlayer && (int)AppMain.Game().ViewMode == (int)Game.ViewType.k2D)
 			{
 				rotation = 0;
 				x1 = x-160;
@@ -1139,7 +1139,7 @@ namespace FlickHockey
 			float y = frameBuffer.Height*0.5f;
 			int rotation, rotation2;
 			float x1, y1, x2, y2, x3, y3, x4, y4, x5, y5;
-			if (AppMain.Game().gameType == Game.GameType.kSinglePlayer && (int)AppMain.Game().ViewMode == (int)Game.ViewModeType.kTopDown)
+			if (AppMain.Game().gameType == Game.GameType.kSinglePlayer && (int)AppMain.Game().ViewMode == (int)Game.ViewType.k2D)
 			{
 				rotation = 0;
 				rotation2 = 0;
@@ -1248,7 +1248,7 @@ namespace FlickHockey
 		{
     		// The timer is shown only during timed gameplay. The elapsed time does not advance
     		// while it is hidden.
-    		if (AppMain.Game().gameType == Game.GameType.kFrontEnd
+    		if (AppMain.Game().gameType == Game.GameType.kAttractMode
 			 || AppMain.Game().gameType == Game.GameType.kEndSequence
 			 || !AppMain.loadSaveManager.optionsData.TimedGame)
 			{
@@ -1277,7 +1277,7 @@ namespace FlickHockey
 			{
 				multiplayer = true;
 			}
-			if (AppMain.Game().gameType == Game.GameType.kSinglePlayer && (int)AppMain.Game().ViewMode == (int)Game.ViewModeType.kTopDown)
+			if (AppMain.Game().gameType == Game.GameType.kSinglePlayer && (int)AppMain.Game().ViewMode == (int)Game.ViewType.k2D)
 			{
 				rotation = 0;
 		

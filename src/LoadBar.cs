@@ -8,6 +8,7 @@ using Sce.PlayStation.HighLevel.GameEngine2D;
 using Sce.PlayStation.HighLevel.UI;
 using Sce.PlayStation.HighLevel.GameEngine2D.Base;
 using System.Threading.Tasks;
+using Half = Sce.PlayStation.Core.Half;
 
 namespace FlickHockey
 {

@@ -821,7 +821,7 @@ namespace FlickHockey {
         
         /// <summary>
         /// Exact reverse of OverrideFonts; every widget changed there must be restored here, or it
-        /// keeps the frontend font in Chinese.
+        /// keeps the frontend font in Japanese.
         /// </summary>
         private void RestoreFonts()
         {
@@ -845,13 +845,13 @@ namespace FlickHockey {
         }
         
         /// <summary>
-        /// Chinese uses the system fonts captured by BackupFonts; every other language uses the
+        /// Japanese uses the system fonts captured by BackupFonts; every other language uses the
         /// fonts held by the frontend scene. The font swap comes first so the new texts are shown
         /// in the matching font.
         /// </summary>
         public void ChangeLanguage(int languageIndex)
         {
-            if (languageIndex == (int)Language.CHINESE)
+            if (languageIndex == (int)UILanguage.Japanese)
             {
                 RestoreFonts();
             }
@@ -869,7 +869,7 @@ namespace FlickHockey {
         /// </summary>
         public void HandleCreditsButtonButtonAction(object sender, TouchEventArgs e)
         {
-            ion.AudioSystem.Play((int)GameAudio.CLICK);
+            ion.AudioSystem.Play((int)SoundId.kClick);
             
             // 750 ms cross fade; NextSceneFront false keeps the outgoing options scene drawn on
             // top while it fades.
@@ -885,7 +885,7 @@ namespace FlickHockey {
         /// </summary>
         public void HandleBackButtonButtonAction(object sender, TouchEventArgs e)
         {
-            ion.AudioSystem.Play((int)GameAudio.CLICK);
+            ion.AudioSystem.Play((int)SoundId.kClick);
             
             AppMain.loadSaveManager.SaveState ();
             
@@ -900,7 +900,7 @@ namespace FlickHockey {
         /// </summary>
         public void HandleHighScoresButtonButtonAction(object sender, TouchEventArgs e)
         {
-            ion.AudioSystem.Play((int)GameAudio.CLICK);
+            ion.AudioSystem.Play((int)SoundId.kClick);
             
             UISystem.SetScene(AppMain.HallOfFameScene(),new CrossFadeTransition
           		(750, CrossFadeTransitionInterpolator.Smooth) {
@@ -1053,7 +1053,7 @@ namespace FlickHockey {
         /// </summary>
         private void HandleTimedGameSelectCheckedChanged(object sender, TouchEventArgs e)
         {
-            ion.AudioSystem.Play((int)GameAudio.CLICK);
+            ion.AudioSystem.Play((int)SoundId.kClick);
             
             PointsGameSelect.Checked = false;
             EndLabel.Text = UIStringTable.Get(UIStringID.ID_MINUTES);
@@ -1075,7 +1075,7 @@ namespace FlickHockey {
         /// </summary>
         private void HandlePointsGameSelectCheckedChanged(object sender, TouchEventArgs e)
         {
-            ion.AudioSystem.Play((int)GameAudio.CLICK);
+            ion.AudioSystem.Play((int)SoundId.kClick);
             
             TimedGameSelect.Checked = false;
             EndLabel.Text = UIStringTable.Get(UIStringID.ID_GAMETYPEPOINTS);
@@ -1093,7 +1093,7 @@ namespace FlickHockey {
         /// </summary>
         private void HandleViewSelect2DCheckedChanged(object sender, TouchEventArgs e)
         {
-            ion.AudioSystem.Play((int)GameAudio.CLICK);
+            ion.AudioSystem.Play((int)SoundId.kClick);
             
             ViewSelect3D.Checked = false;
             
@@ -1102,7 +1102,7 @@ namespace FlickHockey {
 
         private void HandleViewSelect3DCheckedChanged(object sender, TouchEventArgs e)
         {
-            ion.AudioSystem.Play((int)GameAudio.CLICK);
+            ion.AudioSystem.Play((int)SoundId.kClick);
             
             ViewSelect2D.Checked = false;
 
