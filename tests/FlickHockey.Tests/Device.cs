@@ -55,11 +55,11 @@ namespace FlickHockey.Tests
 			return show.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith(name + " ") || l == name);
 		}
 
-		/// <summary>The position printed for a model file in a show.</summary>
+		/// <summary>The position printed for a model file in a show, or null if it was not drawn.</summary>
 		public static float[] ModelPosition(string show, string file, int index = 0)
 		{
-			string line = show.Split('\n').Where(l => l.Contains("model /Application/assets/" + file)).ElementAt(index);
-			return line.Substring(line.IndexOf('(') + 1).TrimEnd(')').Split(", ").Select(float.Parse).ToArray();
+			string line = show.Split('\n').Where(l => l.Contains("model /Application/assets/" + file)).ElementAtOrDefault(index);
+			return line == null ? null : line.Substring(line.IndexOf('(') + 1).TrimEnd(')').Split(", ").Select(float.Parse).ToArray();
 		}
 
 		public static void ClearDocuments()
