@@ -62,7 +62,7 @@ namespace FlickHockey
 		
 		static bool useOffScreenBuffer;
 
-		static bool bBackgroundThreadCompleted;
+		static volatile bool bBackgroundThreadCompleted;
 		private static BackgroundWorker workerThread = new BackgroundWorker();
 		
 		static int[] playerTouchID;

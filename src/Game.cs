@@ -69,7 +69,7 @@ namespace FlickHockey
 		private bool m_bValidTouch;
 		private bool m_bPaused;
         private bool m_bFirstTime;
-        private bool m_bInitialised;
+        private volatile bool m_bInitialised;
 
 		private Player[] m_players;
 		private readonly float[] kInitialPlayer0Pos = { 0.0f, 0.0f, 7.0f };

@@ -327,8 +327,12 @@ namespace FlickHockey
             }
             else
             {
-                // This branch needs the splash loaded, since it uses the splash shader without a
-                // null check.
+                // The fade waits until the worker task has loaded the splash and a call above has
+                // built its shader.
+                if(m_splashShader == null)
+                {
+                    return false;
+                }
                 m_splashShader.SetUniformValue(1, m_splashAlpha);
                 gfx.SetShaderProgram(m_splashShader);
                 gfx.SetVertexBuffer (0, m_splashVertexBuffer);
