@@ -1,0 +1,33 @@
+using System.Reflection;
+using Sce.PlayStation.Core;
+using Xunit;
+
+namespace FlickHockey.Tests
+{
+	public class AiTests
+	{
+		[Fact]
+		public void PredictPositionFollowsThePuckOffACushion()
+		{
+			GameHost.Build();
+
+			// The computer's paddle at its start spot, defending -z, and a puck heading for the
+			// x = -5 cushion; it bounces off toward player 1's goal line.
+			Player player = new Player("Player 2", 1, PlayerType.kAiPlayer);
+			Entity paddle = new Entity(new Vector3(0, 0, -7), 1.0f);
+			player.SetEntity(paddle);
+			Entity puck = new Entity(new Vector3(-3, 0, -3), 100.0f);
+			puck.SetVel(new Vector3(-10, 0, -10));
+			ion.Plane goalLine = AppMain.Game().CollisionPlane(3);
+			AiPlayer ai = new AiPlayer(ref player, ref puck, ref goalLine);
+
+			ai.PredictPosition();
+
+			// The nearest point to the paddle on the path that bounces off the cushion with
+			// restitution 0.7; the straight path never comes back to x > -5.
+			Vector3 predicted = (Vector3)typeof(AiPlayer).GetField("m_predictPos", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ai);
+			Assert.Equal(-1.887f, predicted.X, 2);
+			Assert.Equal(-8.320f, predicted.Z, 2);
+		}
+	}
+}
