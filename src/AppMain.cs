@@ -264,6 +264,9 @@ namespace FlickHockey
 			// Collect the garbage left by loading before the first frame runs.
 			GC.Collect ();
 			
+			// Building the language scene applies the saved language to every scene.
+			LanguageSelectScene();
+			
 			//Show the Front-end/Titlescreen first
 			UISystem.SetScene ( FrontendScene() );
 		}

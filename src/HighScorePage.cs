@@ -408,6 +408,9 @@ namespace FlickHockey
 			// -1 matches no branch in UpdateTable.
 			m_id = -1;
 			InitializeWidget();
+			// The system fonts set by InitializeWidget are recorded first, so RestoreFonts can
+			// bring them back.
+			BackupFonts();
 			// This needs AppMain.FrontendScene() to be available when the page is built, because
 			// every label reads its font from it.
 			OverrideFonts();
@@ -505,8 +508,7 @@ namespace FlickHockey
 
 		/// <summary>
 		/// Index 5 puts back the fonts recorded by BackupFonts; every other index applies the
-		/// shared scene fonts. BackupFonts is never called in this class, so restoring before it
-		/// runs assigns null fonts to every label.
+		/// shared scene fonts. BackupFonts runs in the constructor, before any override.
 		/// </summary>
 		public void ChangeLanguage(int languageIndex)
 		{

@@ -145,7 +145,7 @@ namespace Sce.PlayStation.HighLevel.UI
 					continue;
 				if (child.Name != null)
 					text.Append(new string(' ', depth * 2)).Append(child.Name).Append(child.Describe()).Append('\n');
-				child.Print(text, depth + 1);
+				child.Print(text, child.Name == null ? depth : depth + 1);
 			}
 		}
 
@@ -178,6 +178,8 @@ namespace Sce.PlayStation.HighLevel.UI
 	{
 		public ImageAsset Image { get; set; }
 		public ImageScaleType ImageScaleType { get; set; }
+
+		internal override string Describe() { return Image == null ? "" : " [" + Path.GetFileName(Image.FileName) + "]"; }
 	}
 
 	public class Button : Widget
