@@ -13,6 +13,9 @@ namespace FlickHockey.Tests
 	/// <summary>Runs the built program as the start does, with a device script on its input.</summary>
 	static class Device
 	{
+		/// <summary>Options: a timed game (one minute, the default length), back to the title.</summary>
+		public static readonly string[] kTimedOneMinute = { "wait 30", "tap OptionsButton", "wait 5", "tap TimedGameSelect", "tap BackButton", "wait 5" };
+
 		public static string Run(params string[] script)
 		{
 			ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "FlickHockey.dll"))

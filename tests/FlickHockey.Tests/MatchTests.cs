@@ -5,14 +5,11 @@ namespace FlickHockey.Tests
 {
 	public class MatchTests
 	{
-		// Options: a timed game of one minute (the lowest end box), then back to the title.
-		static readonly string[] kTimedOneMinute = { "wait 30", "tap OptionsButton", "wait 5", "tap TimedGameSelect", "tap EndSelectLow", "tap BackButton", "wait 5" };
-
 		[Fact]
 		public void OnePlayerSteersPaddleZeroAgainstTheComputerToTheEnd()
 		{
 			Device.ClearDocuments();
-			string output = Device.Run(kTimedOneMinute.Concat(new[] {
+			string output = Device.Run(Device.kTimedOneMinute.Concat(new[] {
 				"tap SinglePlayerButton", "wait 5", "show", "wait 150",
 				"touch 1 427 400", "wait 10", "show",
 				"touch 1 300 400", "wait 10", "show",
@@ -46,7 +43,7 @@ namespace FlickHockey.Tests
 		public void TwoPlayersSteerTheirPaddlesAndAGoalWins()
 		{
 			Device.ClearDocuments();
-			string output = Device.Run(kTimedOneMinute.Concat(new[] {
+			string output = Device.Run(Device.kTimedOneMinute.Concat(new[] {
 				"tap MultiPlayerButton", "wait 5", "show", "wait 145",
 				// Player 2 (right half) takes paddle 1 aside; player 1 (left half) flicks the puck
 				// straight into player 2's goal.

@@ -11,8 +11,6 @@ namespace FlickHockey.Tests
 			return parts.SelectMany(part => part).ToArray();
 		}
 
-		static readonly string[] kTimedOneMinute = { "wait 30", "tap OptionsButton", "wait 5", "tap TimedGameSelect", "tap BackButton", "wait 5" };
-
 		// A two-player match that player 1 wins 1-0: player 2 takes paddle 1 aside and player 1
 		// flicks the puck into player 2's goal, then the minute runs out.
 		static readonly string[] kTwoPlayerWin = {
@@ -87,7 +85,7 @@ namespace FlickHockey.Tests
 		public void AWinnerEntersANameIntoTheHallOfFame()
 		{
 			Device.ClearDocuments();
-			var shows = Device.Shows(Device.Run(Script(kTimedOneMinute, kTwoPlayerWin,
+			var shows = Device.Shows(Device.Run(Script(Device.kTimedOneMinute, kTwoPlayerWin,
 				new[] { "type Ada", "tap NameEntryBox", "tap ContinueButton", "wait 3", "show", "tap ContinueButton", "wait 3", "show",
 					"tap OptionsButton", "wait 3", "tap HighScoresButton", "wait 3" },
 				Enumerable.Repeat(kNextPage, 7).SelectMany(page => page), new[] { "show" })));
@@ -106,7 +104,7 @@ namespace FlickHockey.Tests
 			Assert.Equal("Ada", saved.highScoreData.m_timedNamesPVP[0]);
 
 			// An empty name gives the box's default name, in second place.
-			shows = Device.Shows(Device.Run(Script(kTimedOneMinute, kTwoPlayerWin, new[] { "tap ContinueButton", "wait 3", "show" })));
+			shows = Device.Shows(Device.Run(Script(Device.kTimedOneMinute, kTwoPlayerWin, new[] { "tap ContinueButton", "wait 3", "show" })));
 			Assert.StartsWith("position2name \"Anonymous\" [opensansb 24]", Device.Line(shows[0], "position2name"));
 			Device.ClearDocuments();
 		}
