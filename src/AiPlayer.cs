@@ -89,6 +89,8 @@ namespace FlickHockey
             // until AiResetting hands it over.
             m_state = AiPlayerState.kAiResetting;
             m_nextState = state;
+            // A kick-off left by a new match or demo no longer holds its delay.
+            ms_bKickOff = false;
 
             m_zPlane = new ion.Plane();
             m_xPlane = new ion.Plane();
@@ -381,7 +383,7 @@ namespace FlickHockey
 			if (!ms_bKickOff)
 			{
 				// The kick-off delay is random between 1000 and 2000 ms. It elapses on a timer
-				// thread, which writes m_desiredPos asynchronously.
+				// thread, which writes m_desiredPos between two frames.
 				int millisec = 1000 + (int)(1000.0f * (ms_random.Next() / (float)Int32.MaxValue));
 				System.Timers.Timer dtimer = new System.Timers.Timer(millisec);
 		        dtimer.Elapsed += new ElapsedEventHandler(HandleKickOffTimeEvent);
@@ -398,28 +400,31 @@ namespace FlickHockey
                 {
                     MoveToDesiredPos(ref m_player, m_desiredPos);
                 }
+				// The delay is consumed once the puck is hit, so the next kick-off arms a new one.
 				if (m_puck.CollisionObject().CollisionOccured())
                 {
 					m_state = AiPlayerState.kAiPositioning;
 					m_reactFrameCount = 0;
+					ms_bKickOff = false;
                 }
-				// This is cleared on every frame after the first, so the next kick-off frame arms
-				// a fresh timer each time.
-				ms_bKickOff = false;
             }
         }
 
 		void HandleKickOffTimeEvent(Object sender, ElapsedEventArgs e)
 		{
-			m_randVal = ms_random.Next() / (float)Int32.MaxValue * 2.0f - 1.0f;
-            // The aim point is the puck's X jittered by up to ±1, at Z = 0. It is scaled to the
-            // easy/medium/hard maximum strike length.
-            Vector3 baseVec = new Vector3(m_puck.Pos().X + m_randVal, 0.0f, 0.0f);
-            Vector3 traj = baseVec - m_player.Entity().Pos();
-            Vector3 normTraj = Vector3.Normalize(traj);
-            traj = normTraj * kMaxStrike[AppMain.Game().DifficultyLevel];
+			// The game is locked while a frame updates it, so this waits for the frame to end.
+			lock (AppMain.Game())
+			{
+				m_randVal = ms_random.Next() / (float)Int32.MaxValue * 2.0f - 1.0f;
+				// The aim point is the puck's X jittered by up to ±1, at Z = 0. It is scaled to the
+				// easy/medium/hard maximum strike length.
+				Vector3 baseVec = new Vector3(m_puck.Pos().X + m_randVal, 0.0f, 0.0f);
+				Vector3 traj = baseVec - m_player.Entity().Pos();
+				Vector3 normTraj = Vector3.Normalize(traj);
+				traj = normTraj * kMaxStrike[AppMain.Game().DifficultyLevel];
 
-            m_desiredPos = m_player.Entity().Pos() + traj;
+				m_desiredPos = m_player.Entity().Pos() + traj;
+			}
 		}
 
         void AiBlocking()

@@ -93,9 +93,6 @@ namespace FlickHockey
 			Stopwatch stopwatch = new Stopwatch();
 			stopwatch.Start();
 			
-			//initialise game
-			game = new Game();
-			
 			//**************************
 			// 	AUDIO
 			//**************************
@@ -140,7 +137,8 @@ namespace FlickHockey
 		
 		static void BackgroundThreadCompleted ( object sender, RunWorkerCompletedEventArgs e )
 		{
-            // On cancel or error bBackgroundThreadCompleted stays false.
+            // On cancel bBackgroundThreadCompleted stays false. An error ends the app, since the
+            // start cannot go on without what failed to load.
             if (e.Cancelled)
 			{
 				System.Console.WriteLine ("BackgroundThread: Cancelled\n");
@@ -150,7 +148,7 @@ namespace FlickHockey
             if (e.Error != null)
 			{
 				System.Console.WriteLine ("BackgroundThread: Error\n");
-				return;
+				throw e.Error;
 			}
 			
 			// Set only when loading finished without cancel or error. Initialize reads this flag
@@ -188,6 +186,9 @@ namespace FlickHockey
 			
 			
 			
+			
+			//initialise game; the graphics setup below uses it while the worker loads it
+			game = new Game();
 			
 			//start background loading of everything else
 			bBackgroundThreadCompleted = false;
@@ -420,8 +421,12 @@ namespace FlickHockey
 			
 			//Update Game Simulation
 			Profiler.Instance.BeginBlock ( ProfileColor.PROFILE_APP_UPDATE );
-			// frameNum is passed before it is incremented, so the first frame is 0.
-			game.Update ( frameNum );
+			// frameNum is passed before it is incremented, so the first frame is 0. The game's
+			// timer handlers lock the game too, so none of them runs in the middle of a frame.
+			lock ( game )
+			{
+				game.Update ( frameNum );
+			}
 			frameNum++;
 			
 			// Game can never end, return true so that main loop continues

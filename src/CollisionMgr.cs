@@ -245,8 +245,8 @@ namespace FlickHockey
 
             if (bCollided)
             {
-                // The result is shifted 10 units on X from the intersection point.
-                sphere.SetPos( new Vector3(10.0f, 0.0f, 0.0f) + intersect );
+                // The sphere is put where it touches the plane.
+                sphere.SetPos( intersect );
             }
             
             return bCollided;

@@ -1306,11 +1306,15 @@ namespace FlickHockey
 
 		void HandleEndGameTimerElapsed (object sender, ElapsedEventArgs e)
 		{		
-			Vector3 position = new Vector3 (0.0f, 0.0f, 5.0f);
-			AppMain.InGameMenuScene ().RemoveMessage ();
-			AppMain.InGameMenuScene ().EndGame ();
-			m_ignoreTouch = false;
-			m_puck.Reset (position);
+			// The game is locked while a frame updates it, so the puck is not reset mid-frame.
+			lock (this)
+			{
+				Vector3 position = new Vector3 (0.0f, 0.0f, 5.0f);
+				AppMain.InGameMenuScene ().RemoveMessage ();
+				AppMain.InGameMenuScene ().EndGame ();
+				m_ignoreTouch = false;
+				m_puck.Reset (position);
+			}
 		}
 
 		private void BeginGoalSequence(int playerScored)

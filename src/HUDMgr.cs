@@ -87,12 +87,12 @@ namespace FlickHockey
         /// <summary>
         /// This rebuilds the font resources for a language. Ids below 5 use the bundled Latin font,
         /// and the others use the system font with a glyph set that includes Japanese. The string
-        /// table is emptied, so AddString calls must follow before CreateBMFontTexture. It disposes
-        /// m_fontMap, so it must not run after TidyUp unless the map is recreated first.
+        /// table is emptied, so AddString calls must follow before CreateBMFontTexture. It first
+        /// releases the build resources through TidyUp, which may already have released them.
         /// </summary>
         public void Reset(int languageId)
         {
-			m_fontMap.Dispose();
+			TidyUp();
 		    string sn; 
 		    if (languageId < 5)
 		    {
@@ -1025,11 +1025,11 @@ namespace FlickHockey
 					AddHUDElement(HUDStringId.kP0_0, x1, y1, rotation, 0.75f, alphaScore);
 					AddHUDElement(HUDStringId.kP1_0, x2, y2, rotation, 0.75f, alphaScore);
 					// A second, mirrored pair of panels is shown only in the rotated multiplayer
-					// layout, so each player sees a copy.
+					// layout, turned the other way, so each player sees a copy.
 					if (rotation != 0 && multiplayer)
 					{
-						AddHUDElement(HUDStringId.kP0_0, x3, y3, rotation, 0.75f, alphaScore);
-						AddHUDElement(HUDStringId.kP1_0, x4, y4, rotation, 0.75f, alphaScore);
+						AddHUDElement(HUDStringId.kP0_0, x3, y3, -rotation, 0.75f, alphaScore);
+						AddHUDElement(HUDStringId.kP1_0, x4, y4, -rotation, 0.75f, alphaScore);
 					}
 				}
 			}
@@ -1043,8 +1043,8 @@ namespace FlickHockey
 					AddHUDElement(HUDStringId.kP1_0, x2, y2, rotation, 0.75f, alphaScore);
 					if (rotation != 0 && multiplayer)
 					{
-						AddHUDElement(HUDStringId.kP0_0, x3, y3, rotation, 0.75f, alphaScore);
-						AddHUDElement(HUDStringId.kP1_0, x4, y4, rotation, 0.75f, alphaScore);
+						AddHUDElement(HUDStringId.kP0_0, x3, y3, -rotation, 0.75f, alphaScore);
+						AddHUDElement(HUDStringId.kP1_0, x4, y4, -rotation, 0.75f, alphaScore);
 					}
 				}
 			}

@@ -793,11 +793,11 @@ namespace FlickHockey
 						
 						for (int j=i;j<4;j++)
 						{
-							tempName=AppMain.loadSaveManager.highScoreData.m_timedNamesEasy[i];
-							tempScore=AppMain.loadSaveManager.highScoreData.m_timedScoresEasy[i];
+							tempName=AppMain.loadSaveManager.highScoreData.m_timedNamesEasy[j];
+							tempScore=AppMain.loadSaveManager.highScoreData.m_timedScoresEasy[j];
 							
-							AppMain.loadSaveManager.highScoreData.m_timedNamesEasy[i]=name;
-							AppMain.loadSaveManager.highScoreData.m_timedScoresEasy[i]=score;
+							AppMain.loadSaveManager.highScoreData.m_timedNamesEasy[j]=name;
+							AppMain.loadSaveManager.highScoreData.m_timedScoresEasy[j]=score;
 							
 							name=tempName;
 							score=tempScore;
@@ -815,11 +815,11 @@ namespace FlickHockey
 						
 						for (int j=i;j<4;j++)
 						{
-							tempName=AppMain.loadSaveManager.highScoreData.m_pointNamesEasy[i];
-							tempScore=AppMain.loadSaveManager.highScoreData.m_pointScoresEasy[i];
+							tempName=AppMain.loadSaveManager.highScoreData.m_pointNamesEasy[j];
+							tempScore=AppMain.loadSaveManager.highScoreData.m_pointScoresEasy[j];
 							
-							AppMain.loadSaveManager.highScoreData.m_pointScoresEasy[i]=score;
-							AppMain.loadSaveManager.highScoreData.m_pointNamesEasy[i]=name;
+							AppMain.loadSaveManager.highScoreData.m_pointScoresEasy[j]=score;
+							AppMain.loadSaveManager.highScoreData.m_pointNamesEasy[j]=name;
 							
 							name=tempName;
 							score=tempScore;

@@ -364,7 +364,7 @@ namespace FlickHockey
         byte[] m_splashImageBuffer;
         byte[] m_splashShaderBuffer;
         int m_outlineVertexCount;
-        bool m_bSplashImageLoaded;
+        volatile bool m_bSplashImageLoaded;
         float m_splashAlpha;
     }
 }

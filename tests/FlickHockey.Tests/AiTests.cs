@@ -29,5 +29,29 @@ namespace FlickHockey.Tests
 			Assert.Equal(-1.887f, predicted.X, 2);
 			Assert.Equal(-8.320f, predicted.Z, 2);
 		}
+
+		[Fact]
+		public void KickOffArmsOneDelayAndHoldsItUntilThePuckIsHit()
+		{
+			GameHost.Build();
+			Player player = new Player("Player 2", 1, PlayerType.kAiPlayer);
+			player.SetEntity(new Entity(new Vector3(0, 0, -7), 1.0f));
+			Entity puck = new Entity(new Vector3(0, 0, -5), 100.0f);
+			CollisionObject sphere = new CollisionSphere(puck.Pos(), 0.5f);
+			puck.SetCollisionObject(ref sphere);
+			ion.Plane goalLine = AppMain.Game().CollisionPlane(3);
+			AiPlayer ai = new AiPlayer(ref player, ref puck, ref goalLine);
+			ai.Init(AiPlayerState.kAiKickOff);
+			ai.SetState(AiPlayerState.kAiKickOff);
+			FieldInfo armed = typeof(AiPlayer).GetField("ms_bKickOff", BindingFlags.NonPublic | BindingFlags.Static);
+
+			for (int frame = 0; frame < 4; frame++)
+				ai.Update();
+			Assert.True((bool)armed.GetValue(null));
+
+			sphere.SetCollisionOccured(true);
+			ai.Update();
+			Assert.False((bool)armed.GetValue(null));
+		}
 	}
 }

@@ -23,6 +23,14 @@ namespace FlickHockey.Tests
 			Assert.True(Sweep(3.0f, -1.0f, out hit, out time));
 			Assert.Equal(0.5f, time, 3);
 			Assert.Equal(1.0f, hit.Z, 3);
+
+			// A sphere's own check against a plane puts it at that point.
+			CollisionSphere sphere = new CollisionSphere(new Vector3(0, 0, 3), 1.0f);
+			sphere.SetPos(new Vector3(0, 0, -1));
+			CollisionObject plane = new CollisionPlane(kPlane);
+			sphere.CheckCollision(ref plane, 0.0f);
+			Assert.Equal(0.0f, sphere.Pos().X);
+			Assert.Equal(1.0f, sphere.Pos().Z, 3);
 		}
 
 		[Fact]

@@ -18,6 +18,12 @@ namespace FlickHockey.Tests
 
 		public static string Run(params string[] script)
 		{
+			return Run(true, script);
+		}
+
+		/// <summary>As Run; closes is false where the program must end with an error.</summary>
+		public static string Run(bool closes, params string[] script)
+		{
 			ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "FlickHockey.dll"))
 			{
 				RedirectStandardInput = true,
@@ -30,7 +36,7 @@ namespace FlickHockey.Tests
 				process.StandardInput.Write(string.Join("\n", script) + "\n");
 				process.StandardInput.Close();
 				Assert.True(process.WaitForExit(300000), "the program did not close at the end of its script");
-				Assert.Equal(0, process.ExitCode);
+				Assert.Equal(closes, process.ExitCode == 0);
 				return output.Result;
 			}
 		}

@@ -52,6 +52,9 @@ namespace FlickHockey.Tests
 			Assert.Throws<SerializationException>(() => loader.LoadHighScores());
 			Assert.False(loader.bStateLoaded);
 			Assert.False(loader.bDataLoaded);
+
+			// A start with such a file ends with the error instead of waiting for good.
+			Assert.Contains("BackgroundThread: Error", Device.Run(false, "wait 60"));
 			Device.ClearDocuments();
 		}
 	}
