@@ -6,20 +6,23 @@ namespace FlickHockey.Tests
 {
 	public class AiTests
 	{
+		/// <summary>The computer's paddle at its start spot, defending -z, in a built game.</summary>
+		static AiPlayer Computer(Entity puck)
+		{
+			GameHost.Build();
+			Player player = new Player("Player 2", 1, PlayerType.kAiPlayer);
+			player.SetEntity(new Entity(new Vector3(0, 0, -7), 1.0f));
+			ion.Plane goalLine = AppMain.Game().CollisionPlane(3);
+			return new AiPlayer(ref player, ref puck, ref goalLine);
+		}
+
 		[Fact]
 		public void PredictPositionFollowsThePuckOffACushion()
 		{
-			GameHost.Build();
-
-			// The computer's paddle at its start spot, defending -z, and a puck heading for the
-			// x = -5 cushion; it bounces off toward player 1's goal line.
-			Player player = new Player("Player 2", 1, PlayerType.kAiPlayer);
-			Entity paddle = new Entity(new Vector3(0, 0, -7), 1.0f);
-			player.SetEntity(paddle);
+			// A puck heading for the x = -5 cushion; it bounces off toward player 1's goal line.
 			Entity puck = new Entity(new Vector3(-3, 0, -3), 100.0f);
 			puck.SetVel(new Vector3(-10, 0, -10));
-			ion.Plane goalLine = AppMain.Game().CollisionPlane(3);
-			AiPlayer ai = new AiPlayer(ref player, ref puck, ref goalLine);
+			AiPlayer ai = Computer(puck);
 
 			ai.PredictPosition();
 
@@ -33,14 +36,10 @@ namespace FlickHockey.Tests
 		[Fact]
 		public void KickOffArmsOneDelayAndHoldsItUntilThePuckIsHit()
 		{
-			GameHost.Build();
-			Player player = new Player("Player 2", 1, PlayerType.kAiPlayer);
-			player.SetEntity(new Entity(new Vector3(0, 0, -7), 1.0f));
 			Entity puck = new Entity(new Vector3(0, 0, -5), 100.0f);
 			CollisionObject sphere = new CollisionSphere(puck.Pos(), 0.5f);
 			puck.SetCollisionObject(ref sphere);
-			ion.Plane goalLine = AppMain.Game().CollisionPlane(3);
-			AiPlayer ai = new AiPlayer(ref player, ref puck, ref goalLine);
+			AiPlayer ai = Computer(puck);
 			ai.Init(AiPlayerState.kAiKickOff);
 			ai.SetState(AiPlayerState.kAiKickOff);
 			FieldInfo armed = typeof(AiPlayer).GetField("ms_bKickOff", BindingFlags.NonPublic | BindingFlags.Static);
