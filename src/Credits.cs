@@ -370,7 +370,7 @@ namespace FlickHockey
 		{
 			// The sound is started before the scene switch, so it plays while the cross-fade runs
 			// instead of after it.
-			ion.AudioSystem.Play(4, false, 1f);
+			ion.AudioSystem.Play((int)SoundId.kClick, false, 1f);
 			
 			// Transition to a new Scene
 			UISystem.SetScene(AppMain.OptionsMenuScene(), new Sce.PlayStation.HighLevel.UI.CrossFadeTransition(750f, CrossFadeTransitionInterpolator.EaseOutQuad) { NextSceneFront = false });

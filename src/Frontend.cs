@@ -413,7 +413,7 @@ namespace FlickHockey
 
 		void HandleLanguageButtonButtonAction (object sender, TouchEventArgs e)
 		{
-			AudioSystem.Play(4, false);
+			AudioSystem.Play((int)SoundId.kClick, false);
 
 			// The scene instance comes from AppMain rather than being created here, so repeated
 			// presses reuse whatever AppMain returns.
@@ -427,7 +427,7 @@ namespace FlickHockey
 		
 		void HandleMultiPlayerButtonButtonAction (object sender, TouchEventArgs e)
 		{
-			AudioSystem.Play(4, false);
+			AudioSystem.Play((int)SoundId.kClick, false);
 
 			InGameMenu inGameMenuScene = AppMain.InGameMenuScene();
 		
@@ -448,7 +448,7 @@ namespace FlickHockey
 
         public void HandleSinglePlayerButtonButtonAction(object sender, TouchEventArgs e)
         {
-            AudioSystem.Play(4, false);
+            AudioSystem.Play((int)SoundId.kClick, false);
 
             InGameMenu inGameMenuScene = AppMain.InGameMenuScene();
         
@@ -473,7 +473,7 @@ namespace FlickHockey
 
         public void HandleOptionsButtonButtonAction(object sender, TouchEventArgs e)
         {
-            AudioSystem.Play(4, false);
+            AudioSystem.Play((int)SoundId.kClick, false);
 
             OptionsMenu optionsMenuScene = AppMain.OptionsMenuScene();
         

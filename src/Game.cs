@@ -169,12 +169,12 @@ namespace FlickHockey
 			paddle0Resource = new ModelLoader("/Application/assets/Paddle6.model");
 			puckResource = new ModelLoader("/Application/assets/puck3.model");
 
-			AudioSystem.LoadSoundBank(0, paddleHitSoundNames);
-			AudioSystem.LoadSoundBank(1, goalSoundNames);
-			AudioSystem.LoadSoundBank(2, cushionHitSoundNames);
-			AudioSystem.LoadSoundBank(3, crowdSoundNames);
-			AudioSystem.LoadSoundBank(4, clickSoundName);
-			AudioSystem.LoadSoundBank(5, buzzerSoundName);
+			AudioSystem.LoadSoundBank((int)SoundId.kPaddleHit, paddleHitSoundNames);
+			AudioSystem.LoadSoundBank((int)SoundId.kGoal, goalSoundNames);
+			AudioSystem.LoadSoundBank((int)SoundId.kCushionHit, cushionHitSoundNames);
+			AudioSystem.LoadSoundBank((int)SoundId.kCrowd, crowdSoundNames);
+			AudioSystem.LoadSoundBank((int)SoundId.kClick, clickSoundName);
+			AudioSystem.LoadSoundBank((int)SoundId.kBuzzer, buzzerSoundName);
 
 			Entity player0Entity = new Entity(new Vector3(kInitialPlayer0Pos[0], kInitialPlayer0Pos[1], kInitialPlayer0Pos[2]), kPaddleMass);
 			CollisionObject player0CO = new CollisionSphere(player0Entity.Pos(), 0.696f);
@@ -1032,7 +1032,7 @@ namespace FlickHockey
 			// player 0 scores. Player 1's AI then kicks off from z = -5.
 			if(Vector4.Dot(puckPos.Xyz1,m_collisionPlanes [2].m_equation) < 0.0f)
 			{
-				AudioSystem.Play(1,false,0.5f);
+				AudioSystem.Play((int)SoundId.kGoal,false,0.5f);
 
 				// Both paddles are switched to AI so they can return to position during the goal
 				// sequence. Reset sets the player types again for a new match.
@@ -1065,7 +1065,7 @@ namespace FlickHockey
 			// +5.
 			if(Vector4.Dot(puckPos.Xyz1 ,m_collisionPlanes [3].m_equation) < 0.0f)
 			{
-				AudioSystem.Play(1,false,0.5f);
+				AudioSystem.Play((int)SoundId.kGoal,false,0.5f);
 
 				m_players[0].SetType(PlayerType.kAiPlayer);
 				m_players[1].SetType(PlayerType.kAiPlayer);
@@ -1349,7 +1349,7 @@ namespace FlickHockey
 			if(m_gameType != GameType.kAttractMode && 
 				m_gameType != GameType.kEndSequence)
 			{
-				AudioSystem.Play(5,false,0.15f);
+				AudioSystem.Play((int)SoundId.kBuzzer,false,0.15f);
 			}
 		}
 
@@ -1360,7 +1360,7 @@ namespace FlickHockey
 			if(m_gameType != GameType.kAttractMode && 
 				m_gameType != GameType.kEndSequence)
 			{
-				AudioSystem.Play(5,false,0.15f);
+				AudioSystem.Play((int)SoundId.kBuzzer,false,0.15f);
 			}
         }
 

@@ -635,12 +635,12 @@ namespace FlickHockey
 		}
 		
 		/// <summary>
-		/// Plays sound 4 and then cross-fades back to the options menu over 750 ms.
+		/// Plays the click sound and then cross-fades back to the options menu over 750 ms.
 		/// </summary>
 		public void HandleBackButtonButtonAction(object sender, TouchEventArgs e)
 		{
 			// Play UI Slide Sound
-			AudioSystem.Play (4, false, 1.0f);
+			AudioSystem.Play((int)SoundId.kClick, false, 1.0f);
 
 			OptionsMenu optionsMenu = AppMain.OptionsMenuScene();
 			CrossFadeTransition transition = new CrossFadeTransition(750.0f, 

@@ -836,7 +836,7 @@ namespace FlickHockey
 			// table has already been shown and the press returns to the menu.
 			if(NameEntryBox.Visible)
 			{
-				ion.AudioSystem.Play(4, false, 1f);
+				ion.AudioSystem.Play((int)SoundId.kClick, false, 1f);
 				
 				// m_name is static, so the value typed here is what the static Enter methods
 				// receive.
@@ -875,7 +875,7 @@ namespace FlickHockey
 			}
 			else
 			{
-				ion.AudioSystem.Play(4, false, 1f);
+				ion.AudioSystem.Play((int)SoundId.kClick, false, 1f);
 				
 				Frontend scene = AppMain.FrontendScene();
 				// 750 is the cross-fade duration passed to the transition.

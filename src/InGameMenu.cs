@@ -257,7 +257,7 @@ namespace FlickHockey {
 		/// </summary>
 		private void HandlePlayButtonButtonAction(object sender, TouchEventArgs e)
 		{
-			AudioSystem.Play(4, false, 1);
+			AudioSystem.Play((int)SoundId.kClick, false, 1);
 			PauseButton.Visible = true;
 			PlayButton.Visible = false;
 			QuitButton.Visible = false;
@@ -271,7 +271,7 @@ namespace FlickHockey {
 		/// </summary>
 		private void HandlePauseButtonButtonAction(object sender, TouchEventArgs e)
 		{
-			AudioSystem.Play(4, false, 1);
+			AudioSystem.Play((int)SoundId.kClick, false, 1);
 			PauseButton.Visible = false;
 			PlayButton.Visible = true;
 			QuitButton.Visible = true;
@@ -287,7 +287,7 @@ namespace FlickHockey {
 		/// </summary>
 		public void HandleQuitButtonAction(object sender, TouchEventArgs e)
 		{
-			AudioSystem.Play(4, false, 1);
+			AudioSystem.Play((int)SoundId.kClick, false, 1);
 			
 			Frontend scene = AppMain.FrontendScene();
 			// With NextSceneFront false, the title scene fades in behind this scene over 750 ms.
@@ -303,7 +303,7 @@ namespace FlickHockey {
 
 		private void HandleAltPlayButtonButtonAction(object sender, TouchEventArgs e)
 		{
-			AudioSystem.Play(4, false, 1);
+			AudioSystem.Play((int)SoundId.kClick, false, 1);
 			PauseButtonAlt.Visible = true;
 			PlayButtonAlt.Visible = false;
 			QuitButtonAlt.Visible = false;
@@ -313,7 +313,7 @@ namespace FlickHockey {
 		
 		private void HandleAltPauseButtonButtonAction(object sender, TouchEventArgs e)
 		{
-			AudioSystem.Play(4, false, 1);
+			AudioSystem.Play((int)SoundId.kClick, false, 1);
 			PauseButtonAlt.Visible = false;
 			PlayButtonAlt.Visible = true;
 			QuitButtonAlt.Visible = true;
@@ -327,7 +327,7 @@ namespace FlickHockey {
 		/// </summary>
 		public void HandleAltQuitButtonAction(object sender, TouchEventArgs e)
 		{
-			AudioSystem.Play(4, false, 1);
+			AudioSystem.Play((int)SoundId.kClick, false, 1);
 			
 			Frontend scene = AppMain.FrontendScene();
 			UISystem.SetScene(scene, new CrossFadeTransition(750.0f, CrossFadeTransitionInterpolator.EaseOutQuad) { NextSceneFront = false });

@@ -421,7 +421,7 @@ namespace FlickHockey
 			// display picks up the new language.
 			HUDMgr.Get().Reset(m_selectedLanguage);
 			AppMain.Game().InitialiseHUD();
-			ion.AudioSystem.Play(4, false, 1.0f);
+			ion.AudioSystem.Play((int)SoundId.kClick, false, 1.0f);
 			// Saving comes after all scene updates and before the scene change, so the choice is
 			// persisted even if the transition is interrupted.
 			AppMain.loadSaveManager.SaveState();
