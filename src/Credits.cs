@@ -431,7 +431,7 @@ namespace FlickHockey
 		public void ChangeLanguage(int languageIndex)
 		{
 			// Restore Original Fonts for non Latin-1 encoding languages, otherwise use the updated fonts
-			if(languageIndex == 5) {
+			if(languageIndex == (int)UILanguage.Japanese) {
 				RestoreFonts();
 			}else {
 				OverrideFonts();

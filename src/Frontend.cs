@@ -314,31 +314,31 @@ namespace FlickHockey
 			LanguageImageBox.Image.Dispose();
 			switch (languageId) 
 			{
-				case 0:			
+				case (int)UILanguage.English:			
                     LanguageImageBox.Image = new ImageAsset("/Application/assets/FlagSmall_english.png");
 				break;
 		
-				case 1:
+				case (int)UILanguage.French:
 
                     LanguageImageBox.Image = new ImageAsset("/Application/assets/FlagSmall_french.png");
 				break;
 
-				case 2:
+				case (int)UILanguage.Italian:
 
                     LanguageImageBox.Image = new ImageAsset("/Application/assets/FlagSmall_italian.png");
 				break;
 
-				case 3:
+				case (int)UILanguage.German:
 
                     LanguageImageBox.Image = new ImageAsset("/Application/assets/FlagSmall_german.png");
 				break;
 
-				case 4:
+				case (int)UILanguage.Spanish:
 
                     LanguageImageBox.Image = new ImageAsset("/Application/assets/FlagSmall_spanish.png");
 				break;
 
-				case 5:
+				case (int)UILanguage.Japanese:
 
                     LanguageImageBox.Image = new ImageAsset("/Application/assets/FlagSmall_japanese.png");
 				break;
@@ -382,10 +382,10 @@ namespace FlickHockey
 
 		public void ChangeLanguage(int languageIndex)
 		{
-			// Index 5 is Japanese, matching case 5 in ChangeSelectedLanguage. It gets back the
+			// Japanese, matching its case in ChangeSelectedLanguage, gets back the
 			// system fonts captured by BackupFonts. Every other index gets the bundled calibri
 			// faces.
-			if (languageIndex == 5)
+			if (languageIndex == (int)UILanguage.Japanese)
 			{
 				RestoreFonts();
 			}

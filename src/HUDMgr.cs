@@ -94,7 +94,7 @@ namespace FlickHockey
         {
 			TidyUp();
 		    string sn; 
-		    if (languageId < 5)
+		    if (languageId < (int)UILanguage.Japanese)
 		    {
 			  sn = " !0123456789:ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyzéèêëìíîï";
 		      m_fontMap = new FontMap(new Font("/Application/assets/opensansb.ttf", 96, FontStyle.Regular), sn, 512);

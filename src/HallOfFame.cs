@@ -581,10 +581,10 @@ namespace FlickHockey
 		/// </summary>
 		public void ChangeLanguage (int languageIndex)
 		{
-			// Index 5 is the position of the Japanese table in textTable. For that language the
+			// Japanese is also the position of its table in textTable. For that language the
 			// fonts saved by BackupFonts are put back. Every other language gets the shared fonts
 			// from the frontend scene.
-			if (languageIndex == 5) {
+			if (languageIndex == (int)UILanguage.Japanese) {
 				RestoreFonts ();
 			} else {
 				OverrideFonts ();

@@ -11,10 +11,10 @@ namespace FlickHockey
 	public partial class HighScore : Scene
 	{
 		/// <summary>
-		/// Language index the options store for Arabic. It is compared with both ChangeLanguage's
+		/// Language index the options store for Japanese. It is compared with both ChangeLanguage's
 		/// argument and optionsData.Language, so it must match the index the options screen stores.
 		/// </summary>
-		private const int LanguageArabic = 5;
+		private const int LanguageJapanese = (int)UILanguage.Japanese;
 		
 		private UIFont continueButtonTextFont;
 		private UIFont highScoreTitleFont;
@@ -56,7 +56,7 @@ namespace FlickHockey
 		
 		/// <summary>
 		/// Keeps the fonts set by InitializeWidget so that RestoreFonts can put them back when the
-		/// language is Arabic.
+		/// language is Japanese.
 		/// </summary>
 		private void BackupFonts()
 		{
@@ -141,13 +141,13 @@ namespace FlickHockey
 		}	
 		
 		/// <summary>
-		/// Arabic uses the original system fonts; every other language uses the Frontend fonts.
+		/// Japanese uses the original system fonts; every other language uses the Frontend fonts.
 		/// UpdateLanguage then resets the title and row labels, so a table that is already showing
 		/// loses its titled heading and names until it is displayed again.
 		/// </summary>
 		public void ChangeLanguage(int languageIndex)
 		{			
-			if(languageIndex == LanguageArabic)
+			if(languageIndex == LanguageJapanese)
 			{
 				RestoreFonts();
 			}
@@ -545,9 +545,9 @@ namespace FlickHockey
 			// string on a second line.
 			string winningScoreMsg = String.Format(msg, UIStringTable.Get(UIStringID.ID_NAMEENTRY1), (playerId + 1), UIStringTable.Get(UIStringID.ID_NAMEENTRY2), UIStringTable.Get(UIStringID.ID_NAMEENTRY3));
 			
-			// In Arabic the title font is replaced with a new 48-point system font. Nothing in
+			// In Japanese the title font is replaced with a new 48-point system font. Nothing in
 			// this method puts it back.
-			if(AppMain.loadSaveManager.optionsData.Language == LanguageArabic)
+			if(AppMain.loadSaveManager.optionsData.Language == LanguageJapanese)
 			{
 				HighScoreTitle.Font = new UIFont(FontAlias.System, 48, FontStyle.Regular);
 			}

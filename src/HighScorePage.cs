@@ -507,14 +507,14 @@ namespace FlickHockey
 		}
 
 		/// <summary>
-		/// Index 5 puts back the fonts recorded by BackupFonts; every other index applies the
+		/// Japanese puts back the fonts recorded by BackupFonts; every other index applies the
 		/// shared scene fonts. BackupFonts runs in the constructor, before any override.
 		/// </summary>
 		public void ChangeLanguage(int languageIndex)
 		{
-			// Only the value 5 is special here; any other index, including negative or
+			// Only Japanese is special here; any other index, including negative or
 			// out-of-range ones, takes the override branch.
-			if ( languageIndex == 5 ) {
+			if ( languageIndex == (int)UILanguage.Japanese ) {
 				RestoreFonts();
 			} else {
 				OverrideFonts();

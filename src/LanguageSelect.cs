@@ -315,7 +315,7 @@ namespace FlickHockey
 		/// must line up with the UILanguage values. A value read from save data outside that range
 		/// is passed on unchecked.
 		/// </summary>
-		private int m_selectedLanguage = 0;
+		private int m_selectedLanguage = (int)UILanguage.English;
 
 		public LanguageSelect ()
 		{
@@ -336,31 +336,31 @@ namespace FlickHockey
 
 		void HandleJapaneseButtonButtonAction (object sender, TouchEventArgs e)
 		{
-			m_selectedLanguage = 5;
+			m_selectedLanguage = (int)UILanguage.Japanese;
 			ButtonCommon ();
 		}
 
 		void HandleSpanishButtonButtonAction (object sender, TouchEventArgs e)
 		{
-			m_selectedLanguage = 4;
+			m_selectedLanguage = (int)UILanguage.Spanish;
 			ButtonCommon ();
 		}
 
 		void HandleGermanButtonButtonAction (object sender, TouchEventArgs e)
 		{
-			m_selectedLanguage = 3;
+			m_selectedLanguage = (int)UILanguage.German;
 			ButtonCommon ();
 		}
 
 		void HandleItalianButtonButtonAction (object sender, TouchEventArgs e)
 		{
-			m_selectedLanguage = 2;
+			m_selectedLanguage = (int)UILanguage.Italian;
 			ButtonCommon ();
 		}
 
 		void HandleFrenchButtonButtonAction (object sender, TouchEventArgs e)
 		{
-			m_selectedLanguage = 1;
+			m_selectedLanguage = (int)UILanguage.French;
 			ButtonCommon ();
 		}
 
@@ -369,7 +369,7 @@ namespace FlickHockey
 			// Button-to-index mapping is English 0, French 1, Italian 2, German 3, Spanish 4,
 			// Japanese 5. This does not follow the on-screen order, where German is second. Any
 			// renumbering must also change UILanguage and the stored option values.
-			m_selectedLanguage = 0;
+			m_selectedLanguage = (int)UILanguage.English;
 			ButtonCommon ();
 		}
 
