@@ -333,13 +333,13 @@ namespace FlickHockey
 						// Touch coordinates run from -0.5 to 0.5, so adding 0.5 maps them to 0..1.
 						// Y is flipped so the bottom edge is 0. With a width of 960, o.X = 0 gives
 						// 480, and o.Y = -0.5 gives the full height.
-						convertedX = (((float)o.X + 0.5f)) * GfxDevice.Instance.Width;
-						convertedY = ((1.0f - ((float)o.Y + 0.5f))) * GfxDevice.Instance.Height;
+						convertedX = (o.X + 0.5f) * GfxDevice.Instance.Width;
+						convertedY = (1.0f - (o.Y + 0.5f)) * GfxDevice.Instance.Height;
 					}
 					else
 					{
-						convertedX = (((float)o.X + 0.5f)) * GfxDevice.Instance.Width;
-						convertedY = ((1.0f - ((float)o.Y + 0.5f))) * GfxDevice.Instance.Height;
+						convertedX = (o.X + 0.5f) * GfxDevice.Instance.Width;
+						convertedY = (1.0f - (o.Y + 0.5f)) * GfxDevice.Instance.Height;
 					}
 					
 					bool bActionTap = false;

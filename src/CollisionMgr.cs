@@ -116,7 +116,7 @@ namespace FlickHockey
             
             if (q >= 0)
             {
-                float sq = (float)FMath.Sqrt(q);
+                float sq = FMath.Sqrt(q);
                 float twoA = 2.0f * a;
 
                 // A zero or negative 2a, such as spheres with no relative motion, gives roots of

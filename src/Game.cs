@@ -693,7 +693,7 @@ namespace FlickHockey
 				// The angle grows by 0.0025 per frame and is passed to Cos as radians, so the
 				// camera moves back and forth along z and does not orbit. The wrap at 360 only
 				// keeps the value bounded.
-				double temp2 = Math.Cos((double)m_attractModeCamPosAngle);
+				double temp2 = Math.Cos(m_attractModeCamPosAngle);
 				m_attractModeCamPosAngle = m_attractModeCamPosAngle + 0.0025f;
 				if(m_attractModeCamPosAngle >= 360.0f)
 				{
@@ -823,8 +823,8 @@ namespace FlickHockey
 					if(i==0)
 					{// convert touch into world space.
 
-						scrX = ((float)m_touchX / (float)gc.Screen.Width) * 2.0f - 1.0f;
-						scrY = ((float)m_touchY / (float)gc.Screen.Height) * 2.0f - 1.0f;
+						scrX = (m_touchX / gc.Screen.Width) * 2.0f - 1.0f;
+						scrY = (m_touchY / gc.Screen.Height) * 2.0f - 1.0f;
 						
 						worldPoint = CalculateWorldPos(scrX,scrY,invViewProj);
 
@@ -897,8 +897,8 @@ namespace FlickHockey
 					}
 					else
 					{
-						scrX = ((float)m_touchXP2 / (float)gc.Screen.Width) * 2.0f - 1.0f;
-						scrY = ((float)m_touchYP2 / (float)gc.Screen.Height) * 2.0f - 1.0f;
+						scrX = (m_touchXP2 / gc.Screen.Width) * 2.0f - 1.0f;
+						scrY = (m_touchYP2 / gc.Screen.Height) * 2.0f - 1.0f;
 						
 						worldPoint = CalculateWorldPos(scrX,scrY,invViewProj);
 						
@@ -1552,11 +1552,11 @@ namespace FlickHockey
 					// PaddleOffset shifts the touch so the paddle sits clear of the finger: along
 					// y in the 3D view, and along x in the top-down view, which is rotated by up =
 					// -X.
-					m_touchY = y + (float)(AppMain.loadSaveManager.optionsData.PaddleOffset * 2);
+					m_touchY = y + AppMain.loadSaveManager.optionsData.PaddleOffset * 2;
 				}
 				else
 				{
-					m_touchX = x + (float)(AppMain.loadSaveManager.optionsData.PaddleOffset * 3);
+					m_touchX = x + AppMain.loadSaveManager.optionsData.PaddleOffset * 3;
 					m_touchY = y;
 				}
 				m_bDragging = bDragging;
@@ -1567,7 +1567,7 @@ namespace FlickHockey
 			{
 				if(playerID == 0)
 				{
-					m_touchX = x + (float)(AppMain.loadSaveManager.optionsData.PaddleOffset * 3);
+					m_touchX = x + AppMain.loadSaveManager.optionsData.PaddleOffset * 3;
 					m_touchY = y;
 					m_bDragging = bDragging;
 					
@@ -1577,7 +1577,7 @@ namespace FlickHockey
 				{
 					// Player 2 faces player 1 from the other side of the screen, so the offset is
 					// applied the other way.
-					m_touchXP2 = x - (float)(AppMain.loadSaveManager.optionsData.PaddleOffset * 3);
+					m_touchXP2 = x - AppMain.loadSaveManager.optionsData.PaddleOffset * 3;
 					m_touchYP2 = y;
 					m_bDragging = bDragging;
 					

@@ -299,7 +299,7 @@ namespace FlickHockey
 				// Wrap to a new row when this string plus its margins would run past the right
 				// edge minus maxHeight. The row advances by the current string's height, not the
 				// tallest string on the previous row.
-				if (lineNextX + (lineWidth + (float)(2.0f*margin)) > m_textureWidth - maxHeight)
+				if (lineNextX + (lineWidth + 2.0f*margin) > m_textureWidth - maxHeight)
 				{
 					lineNextX = margin;
 					imageY += maxHeight;
@@ -700,25 +700,25 @@ namespace FlickHockey
 				{
 				// Vertices 0 and 1 are the top edge (y + halfHeight), matching the top-left,
 				// top-right, bottom-left, bottom-right layout of primIndices.
-				positions[m_currHUDVertexCount*2] = (float)(x-halfWidth);
-				positions[m_currHUDVertexCount*2 + 1 ]= (float)(y+halfHeight);
-				positions[(m_currHUDVertexCount+1)*2     ]=(float)(x+halfWidth);
-				positions[(m_currHUDVertexCount+1)*2 + 1 ]=(float)(y+halfHeight);
-				positions[(m_currHUDVertexCount+2)*2     ]=(float)(x-halfWidth);
-				positions[(m_currHUDVertexCount+2)*2 + 1 ]=(float)(y-halfHeight);
-				positions[(m_currHUDVertexCount+3)*2     ]=(float)(x+halfWidth);
-				positions[(m_currHUDVertexCount+3)*2 + 1 ]=(float)(y-halfHeight);
+				positions[m_currHUDVertexCount*2] = x-halfWidth;
+				positions[m_currHUDVertexCount*2 + 1 ]=y+halfHeight;
+				positions[(m_currHUDVertexCount+1)*2     ]=x+halfWidth;
+				positions[(m_currHUDVertexCount+1)*2 + 1 ]=y+halfHeight;
+				positions[(m_currHUDVertexCount+2)*2     ]=x-halfWidth;
+				positions[(m_currHUDVertexCount+2)*2 + 1 ]=y-halfHeight;
+				positions[(m_currHUDVertexCount+3)*2     ]=x+halfWidth;
+				positions[(m_currHUDVertexCount+3)*2 + 1 ]=y-halfHeight;
 				}
 				else
 				{
-				positions[m_currHUDVertexCount*2] = (float)(x-halfHeight);
-				positions[m_currHUDVertexCount*2 + 1 ]= (float)(y+halfWidth);
-				positions[(m_currHUDVertexCount+1)*2     ]=(float)(x+halfHeight);
-				positions[(m_currHUDVertexCount+1)*2 + 1 ]=(float)(y+halfWidth);
-				positions[(m_currHUDVertexCount+2)*2     ]=(float)(x-halfHeight);
-				positions[(m_currHUDVertexCount+2)*2 + 1 ]=(float)(y-halfWidth);
-				positions[(m_currHUDVertexCount+3)*2     ]=(float)(x+halfHeight);
-				positions[(m_currHUDVertexCount+3)*2 + 1 ]=(float)(y-halfWidth);
+				positions[m_currHUDVertexCount*2] = x-halfHeight;
+				positions[m_currHUDVertexCount*2 + 1 ]=y+halfWidth;
+				positions[(m_currHUDVertexCount+1)*2     ]=x+halfHeight;
+				positions[(m_currHUDVertexCount+1)*2 + 1 ]=y+halfWidth;
+				positions[(m_currHUDVertexCount+2)*2     ]=x-halfHeight;
+				positions[(m_currHUDVertexCount+2)*2 + 1 ]=y-halfWidth;
+				positions[(m_currHUDVertexCount+3)*2     ]=x+halfHeight;
+				positions[(m_currHUDVertexCount+3)*2 + 1 ]=y-halfWidth;
 				}
 				
 				
@@ -979,7 +979,7 @@ namespace FlickHockey
 			float y = frameBuffer.Height*0.5f;
 			int rotation;
 			float x1, y1, x2, y2, x3, y3, x4, y4;
-			if (AppMain.Game().gameType == Game.GameType.kSinglePlayer && (int)AppMain.Game().ViewMode == (int)Game.ViewType.k2D)
+			if (AppMain.Game().gameType == Game.GameType.kSinglePlayer && AppMain.Game().ViewMode == Game.ViewType.k2D)
 			{
 				rotation = 0;
 				x1 = x-160;
@@ -1139,7 +1139,7 @@ namespace FlickHockey
 			float y = frameBuffer.Height*0.5f;
 			int rotation, rotation2;
 			float x1, y1, x2, y2, x3, y3, x4, y4, x5, y5;
-			if (AppMain.Game().gameType == Game.GameType.kSinglePlayer && (int)AppMain.Game().ViewMode == (int)Game.ViewType.k2D)
+			if (AppMain.Game().gameType == Game.GameType.kSinglePlayer && AppMain.Game().ViewMode == Game.ViewType.k2D)
 			{
 				rotation = 0;
 				rotation2 = 0;
@@ -1277,7 +1277,7 @@ namespace FlickHockey
 			{
 				multiplayer = true;
 			}
-			if (AppMain.Game().gameType == Game.GameType.kSinglePlayer && (int)AppMain.Game().ViewMode == (int)Game.ViewType.k2D)
+			if (AppMain.Game().gameType == Game.GameType.kSinglePlayer && AppMain.Game().ViewMode == Game.ViewType.k2D)
 			{
 				rotation = 0;
 		

@@ -140,14 +140,14 @@ namespace FlickHockey
             aSplashPositions[splashVertexCount*2] = new Half(0.0f).Bits;
             aSplashPositions[(splashVertexCount * 2) + 1] = new Half(0.0f).Bits;
             
-            aSplashPositions[((splashVertexCount + 1) * 2)] = new Half((float)nScreenWidth).Bits;
+            aSplashPositions[((splashVertexCount + 1) * 2)] = new Half(nScreenWidth).Bits;
             aSplashPositions[((splashVertexCount + 1) * 2) + 1] = new Half(0.0f).Bits;
             
             aSplashPositions[((splashVertexCount + 2) * 2)] = new Half(0.0f).Bits;
-            aSplashPositions[((splashVertexCount + 2) * 2) + 1] = new Half((float)nScreenHeight).Bits;
+            aSplashPositions[((splashVertexCount + 2) * 2) + 1] = new Half(nScreenHeight).Bits;
             
-            aSplashPositions[((splashVertexCount + 3) * 2)] = new Half((float)nScreenWidth).Bits;
-            aSplashPositions[((splashVertexCount + 3) * 2) + 1] = new Half((float)nScreenHeight).Bits;
+            aSplashPositions[((splashVertexCount + 3) * 2)] = new Half(nScreenWidth).Bits;
+            aSplashPositions[((splashVertexCount + 3) * 2) + 1] = new Half(nScreenHeight).Bits;
             
             // V is flipped against Y, because the orthographic projection puts y = 0 at the bottom
             // of the screen.
