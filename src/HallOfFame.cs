@@ -319,7 +319,7 @@ namespace FlickHockey
 		/// </summary>
 		private void InitializeWidget()
 		{
-			this.InitializeWidget( 0 );
+			this.InitializeWidget( LayoutOrientation.Horizontal );
 		}
 		// <summary>
 		/// Initialization method.  This method is called by the constructor
