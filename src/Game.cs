@@ -206,7 +206,7 @@ namespace FlickHockey
 
 			// setup collision planes
 
-			// goal 1 - y up, x and z axis frome left end of table from player0 point of view
+			// goal 1 - y up, x and z axis from left end of table from player0 point of view
 			m_collisionPlanes = new Plane[6];
 
 			// Goal-end plane at x = -5. Its point order sets the normal direction, and Update
@@ -261,7 +261,7 @@ namespace FlickHockey
 			restart1Entity.SetFlags(kEntityFlagPaddle);
 			EntityMgr.RegisterEntity(ref restart1Entity, EntityState.kESStatic);
 
-			// middle plane - y up, x and z axis frome left end of table from player0 point of view
+			// middle plane - y up, x and z axis from left end of table from player0 point of view
 			Vector3 p20 = new Vector3(0.0f,0.0f,0.0f);
 			Vector3 p21 = new Vector3(0.0f,1.0f,0.0f);
 			Vector3 p22 = new Vector3(1.0f,0.0f,0.0f);
@@ -561,9 +561,9 @@ namespace FlickHockey
 				{
 					// Timed is the match length in minutes. The timed-score encoding stores 4
 					// minus this in 4 bits, which assumes at most 4 minutes.
-					float gameTimer = (AppMain.LoadSaveMgr.optionsData.Timed * 60.0f);
+					float gameTimeInit = (AppMain.LoadSaveMgr.optionsData.Timed * 60.0f);
 					
-					HUDMgr.Get().ResetTime(gameTimer);
+					HUDMgr.Get().ResetTime(gameTimeInit);
 				}
 				
 				if(type == GameType.kSinglePlayer)
@@ -639,13 +639,13 @@ namespace FlickHockey
 				}
 			}
 
-			float temp = m_currentTime;
+			float lastTime = m_currentTime;
 
 			// target 60 frames per second but cap frame rate to 15 fps
 			while(true)
 			{
 				m_currentTime = (float)m_gameTimer.ElapsedMilliseconds/1000.0f;
-				m_timeDelta = m_currentTime - temp;
+				m_timeDelta = m_currentTime - lastTime;
 				if(m_timeDelta >= (1.0f/60.0f))
 				{
 					break;
@@ -693,14 +693,14 @@ namespace FlickHockey
 				// The angle grows by 0.0025 per frame and is passed to Cos as radians, so the
 				// camera moves back and forth along z and does not orbit. The wrap at 360 only
 				// keeps the value bounded.
-				double temp2 = Math.Cos(m_attractModeCamPosAngle);
+				double camSwing = Math.Cos(m_attractModeCamPosAngle);
 				m_attractModeCamPosAngle = m_attractModeCamPosAngle + 0.0025f;
 				if(m_attractModeCamPosAngle >= 360.0f)
 				{
 					m_attractModeCamPosAngle = m_attractModeCamPosAngle - 360.0f;
 				}
 				// want to circle around game  
-				camPositionDesired = new Vector3(20.0f,14.0f,24.0f * (float)temp2);
+				camPositionDesired = new Vector3(20.0f,14.0f,24.0f * (float)camSwing);
 
 				cameraTarget = new Vector3(0.0f,0.0f,0.0f);
 
@@ -787,16 +787,16 @@ namespace FlickHockey
 			// or touching screen we need the matrix
 			float fov = cameraFov.X;
 			float scrAspect = cameraFov.Y;
-			float temp4 = 1.0f/ (float)Math.Tan (fov * 0.5f);
+			float cotHalfFov = 1.0f/ (float)Math.Tan (fov * 0.5f);
 			float nearDist = 0.5f;
 			float farDist = 100.0f;
-			float left = -nearDist / temp4;
-			float right = nearDist / temp4;
+			float left = -nearDist / cotHalfFov;
+			float right = nearDist / cotHalfFov;
 			// top and bottom are swapped in sign relative to the usual order, which flips the
 			// projection vertically. Touch unprojection goes through the same matrix, so the two
 			// stay consistent.
-			float top = -scrAspect * nearDist / temp4;
-			float bottom = scrAspect * nearDist / temp4;
+			float top = -scrAspect * nearDist / cotHalfFov;
+			float bottom = scrAspect * nearDist / cotHalfFov;
 			proj = Matrix4.Frustum (left, right, top, bottom, nearDist, farDist);
 
 			camViewMatrix = Matrix4.LookAt(cameraPos, cameraTarget, up);
@@ -864,7 +864,7 @@ namespace FlickHockey
 										// capped at 40.
 										Vector3 direction = e.Pos() - e.PrevPos();
 										
-										/// new velocity
+										// new velocity
 										Vector3 newVel = direction * invDt;
 										
 										float len = newVel.Length();
@@ -1129,9 +1129,9 @@ namespace FlickHockey
 					// Stays 0 once the match runs past 163.83 s, because 16383 is the largest
 					// value the 14-bit time field holds. ConvertPointsScoreToString then shows no
 					// time for that score.
-					int timedTest = 0;
+					int timeField = 0;
 					if(gameTimeVal <= 16383){
-						timedTest = 16383 - gameTimeVal;
+						timeField = 16383 - gameTimeVal;
 					}
 
                     // -1 means no winner to record. This covers a draw and an AI win in
@@ -1174,9 +1174,9 @@ namespace FlickHockey
 						{
 							if(AppMain.loadSaveManager.optionsData.TimedGame)
 							{
-								int tempVal = 4 - AppMain.LoadSaveMgr.optionsData.Timed;
+								int minutesField = 4 - AppMain.LoadSaveMgr.optionsData.Timed;
 								// encode the scores
-								sendValue = (scores[0] << 12) | ((scores[0] - scores[1])  <<4) | tempVal;
+								sendValue = (scores[0] << 12) | ((scores[0] - scores[1])  <<4) | minutesField;
 							}
 							else
 							{
@@ -1184,7 +1184,7 @@ namespace FlickHockey
 								// margin in bits 16-23, and in the low 14 bits 16383 minus the
 								// elapsed time in hundredths of a second. Example: 7-3 after 120.5
 								// s gives 7<<24 | 4<<16 | (16383-12050) = 4333 in the low bits.
-								sendValue = (scores[0] << 24) | ((scores[0] - scores[1])  <<16) | timedTest;	
+								sendValue = (scores[0] << 24) | ((scores[0] - scores[1])  <<16) | timeField;	
 							}
 
                             //different number between players is a win
@@ -1200,12 +1200,12 @@ namespace FlickHockey
 								// encode the scores for the second player
 								if(AppMain.loadSaveManager.optionsData.TimedGame)
 								{
-									int tempVal = 4 - AppMain.LoadSaveMgr.optionsData.Timed;
-									sendValue = (scores[1] << 12) | ((scores[1] - scores[0])  <<4) | tempVal;
+									int minutesField = 4 - AppMain.LoadSaveMgr.optionsData.Timed;
+									sendValue = (scores[1] << 12) | ((scores[1] - scores[0])  <<4) | minutesField;
 								}
 								else
 								{
-									sendValue = (scores[1] << 24) | ((scores[1] - scores[0])  <<16) | timedTest;
+									sendValue = (scores[1] << 24) | ((scores[1] - scores[0])  <<16) | timeField;
 								}
                                 
 								player = 1; //player2
@@ -1284,21 +1284,21 @@ namespace FlickHockey
 			// Decodes the timed-match layout. The low nibble holds 4 - minutes, so 4 - nibble
 			// gives the minutes back; a zero nibble is left as 0 and the minutes are then not
 			// shown.
-			int tempTime = (score & 0x0000000F);
-			if(tempTime != 0){
-				tempTime = 4 - tempTime;
+			int minutes = (score & 0x0000000F);
+			if(minutes != 0){
+				minutes = 4 - minutes;
 			}
 			// The top field is masked to 8 bits here, so the decode assumes fewer than 256 goals.
 			int p1 = (score >> 12) & 0x000000ff;
 			int p2 = p1 - ((score >> 4) & 0x000000ff);
 
 			string retString;
-			if(tempTime > 0) {
+			if(minutes > 0) {
 				
-				retString = string.Format("{0} - {1} ({2} {3})",p1,p2,tempTime,UIStringTable.Get(UIStringID.ID_MINUTES));
+				retString = string.Format("{0} - {1} ({2} {3})",p1,p2,minutes,UIStringTable.Get(UIStringID.ID_MINUTES));
 			}
 			else {
-				retString = string.Format("{0} - {1}",p1,p2,tempTime);
+				retString = string.Format("{0} - {1}",p1,p2);
 			}
 			
 			return retString;
@@ -1384,10 +1384,10 @@ namespace FlickHockey
 			Vector3 point0;
 			Vector3 point1;
 			Vector3 planeNormal;
-			float answer;
-			float answer2;
-			float answer3;
-			Vector3 scrLocation;
+			float nearToPlane;
+			float rayAlongNormal;
+			float t;
+			Vector3 worldPos;
 
 			point0 = Matrix4.TransformProjection (invViewProj, nearPoint.Xyz1).Xyz;
 			
@@ -1397,19 +1397,19 @@ namespace FlickHockey
 			planeNormal.Y = 1.0f;
 			planeNormal.Z = 0.0f;
 
-			answer = Vector3.Dot (point0, planeNormal);
-			answer = 0.0f - answer;
+			nearToPlane = Vector3.Dot (point0, planeNormal);
+			nearToPlane = 0.0f - nearToPlane;
 			
 			Vector3 sub = point1 - point0;
-			answer2 = Vector3.Dot (sub, planeNormal);
+			rayAlongNormal = Vector3.Dot (sub, planeNormal);
 			
 			// t = -near.y / (far.y - near.y), so the lerp lands on y = 0. A ray parallel to the
 			// table divides by zero.
-			answer3 = answer / answer2;
+			t = nearToPlane / rayAlongNormal;
 			
-			scrLocation = Vector3.Lerp (point0, point1, answer3);
+			worldPos = Vector3.Lerp (point0, point1, t);
 
-			return scrLocation;
+			return worldPos;
 		}
 
 
@@ -1479,8 +1479,8 @@ namespace FlickHockey
 		private VertexBuffer CreateFullscreenQuad()
 		{
 			int vertexCount = 4;
-			int triangleCount = 6;			
-			VertexBuffer vertexBuffer = new VertexBuffer(vertexCount, triangleCount, VertexFormat.Float2, VertexFormat.Float2);
+			int indexCount = 6;			
+			VertexBuffer vertexBuffer = new VertexBuffer(vertexCount, indexCount, VertexFormat.Float2, VertexFormat.Float2);
 			
 			float[] quadVertices =
 			{ 
@@ -1598,12 +1598,12 @@ namespace FlickHockey
 			float kCameraK = 200.0f;
 			float kCameraB = 20.0f;
 
-			Vector3 temp = desiredPos - camPos;
-			Vector3 temp2 = temp * kCameraK;
-			Vector3 temp3 = camVel * kCameraB;
-			Vector3 temp4 = temp2 - temp3;
+			Vector3 accDir = desiredPos - camPos;
+			Vector3 force = accDir * kCameraK;
+			Vector3 dampForce = camVel * kCameraB;
+			Vector3 totForce = force - dampForce;
 						
-			Vector3 accn = temp4 * 0.5f;
+			Vector3 accn = totForce * 0.5f;
 			Vector3 newVel = accn * TimeDelta();
 			
 			camVel = camVel + newVel;
@@ -1618,15 +1618,15 @@ namespace FlickHockey
 		{
 			// A stiff spring with little damping, so the puck overshoots and bounces slightly as
 			// it settles. The clamp below stops it going through the table.
-			float kCameraK = 750.0f;
-			float kCameraB = 1.0f;
+			float kPuckK = 750.0f;
+			float kPuckB = 1.0f;
 
-			Vector3 temp = desiredPos - pos;
-			Vector3 temp2 = temp * kCameraK;
-			Vector3 temp3 = vel * kCameraB;
-			Vector3 temp4 = temp2 - temp3;
+			Vector3 accDir = desiredPos - pos;
+			Vector3 force = accDir * kPuckK;
+			Vector3 dampForce = vel * kPuckB;
+			Vector3 totForce = force - dampForce;
 			
-			Vector3 accn = temp4 * 0.5f;
+			Vector3 accn = totForce * 0.5f;
 			Vector3 newVel = accn * TimeDelta();
 			
 			vel = vel + newVel;
@@ -1650,14 +1650,14 @@ namespace FlickHockey
 			float kCameraK = 20.0f;
 			float kCameraB = 10.0f;
 
-			Vector3 temp = desiredFov - camFov;
+			Vector3 accDir = desiredFov - camFov;
 		
-			Vector3 temp2 = temp * kCameraK;
-			Vector3 temp3 = camFovVel * kCameraB;
+			Vector3 force = accDir * kCameraK;
+			Vector3 dampForce = camFovVel * kCameraB;
 			
-			Vector3 temp4 = temp2 - temp3;
+			Vector3 totForce = force - dampForce;
 			
-			Vector3 accn = temp4 * 0.5f;
+			Vector3 accn = totForce * 0.5f;
 			
 			Vector3 newVel = accn * TimeDelta();
 
@@ -1697,21 +1697,20 @@ namespace FlickHockey
 		}
 		public void InitialiseHUD()
 		{
-			// The names do not match the values: (0,0,1) is blue and (1,0,0) is red. The order of
-			// the Add calls fixes the HUD item indices that HUDMgr uses.
-			Vector3 blackColor = new Vector3(0.0f,0.0f,1.0f);
-			Vector3 blueColor = new Vector3(1.0f,0.0f,0.0f);
-			Vector3 greenColor = new Vector3(1.0f,0.0f,1.0f);
+			// The order of the Add calls fixes the HUD item indices that HUDMgr uses.
+			Vector3 player1Color = new Vector3(0.0f,0.0f,1.0f);
+			Vector3 player2Color = new Vector3(1.0f,0.0f,0.0f);
+			Vector3 drawColor = new Vector3(1.0f,0.0f,1.0f);
 			
-			HUDMgr.Get().AddDigits(blackColor);
-			HUDMgr.Get().AddString (":", blackColor);						
-			HUDMgr.Get().AddString (UIStringTable.Get(UIStringID.ID_GOAL), blackColor);
-			HUDMgr.Get().AddString (UIStringTable.Get(UIStringID.ID_P1WINS), blackColor);	
-			HUDMgr.Get().AddString (UIStringTable.Get(UIStringID.ID_GOAL), blueColor);
-			HUDMgr.Get().AddString (UIStringTable.Get(UIStringID.ID_P2WINS), blueColor);
-			HUDMgr.Get().AddDigits(blueColor);
-			HUDMgr.Get().AddString(":", blueColor);
-			HUDMgr.Get().AddString(UIStringTable.Get(UIStringID.ID_DRAW), greenColor);
+			HUDMgr.Get().AddDigits(player1Color);
+			HUDMgr.Get().AddString (":", player1Color);						
+			HUDMgr.Get().AddString (UIStringTable.Get(UIStringID.ID_GOAL), player1Color);
+			HUDMgr.Get().AddString (UIStringTable.Get(UIStringID.ID_P1WINS), player1Color);	
+			HUDMgr.Get().AddString (UIStringTable.Get(UIStringID.ID_GOAL), player2Color);
+			HUDMgr.Get().AddString (UIStringTable.Get(UIStringID.ID_P2WINS), player2Color);
+			HUDMgr.Get().AddDigits(player2Color);
+			HUDMgr.Get().AddString(":", player2Color);
+			HUDMgr.Get().AddString(UIStringTable.Get(UIStringID.ID_DRAW), drawColor);
 			
 			HUDMgr.Get().CreateBMFontTexture ();
 
