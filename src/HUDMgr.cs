@@ -93,16 +93,16 @@ namespace FlickHockey
         public void Reset(int languageId)
         {
 			TidyUp();
-		    string sn; 
+		    string charSet; 
 		    if (languageId < (int)UILanguage.Japanese)
 		    {
-			  sn = " !0123456789:ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyzéèêëìíîï";
-		      m_fontMap = new FontMap(new Font("/Application/assets/opensansb.ttf", 96, FontStyle.Regular), sn, 512);
+			  charSet = " !0123456789:ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyzéèêëìíîï";
+		      m_fontMap = new FontMap(new Font("/Application/assets/opensansb.ttf", 96, FontStyle.Regular), charSet, 512);
 		    }
 		    else
 		    {
-		      sn = " !0123456789:GOAL！プレイヤーの勝利引き分けです";
-		      m_fontMap = new FontMap(new Font( FontAlias.System, 80, FontStyle.Regular ), sn, 512);
+		      charSet = " !0123456789:GOAL！プレイヤーの勝利引き分けです";
+		      m_fontMap = new FontMap(new Font( FontAlias.System, 80, FontStyle.Regular ), charSet, 512);
 		    }
 		    m_outlineVertexBuffer = new VertexBuffer(500*7, 600*7, VertexFormat.Float2, VertexFormat.Float2, VertexFormat.Float3 );
             m_normalVertexBuffer = new VertexBuffer(500, 600, VertexFormat.Float2, VertexFormat.Float2, VertexFormat.Float3 );
@@ -487,7 +487,7 @@ namespace FlickHockey
 		private void AddHUDScore(int score, HUDStringId digitBase, float x, float y, int rotation, float scale, float alpha)
         {
 			int i, j;
-			int score2=score;
+			int scoreLeft=score;
 			// For multi-digit scores, the first pass measures the full width and shifts the start
 			// by half of it, but only when the text lies on the far side of the screen's centre
 			// line for its rotation.
@@ -496,8 +496,8 @@ namespace FlickHockey
 				float totalWidth = 0;
 				do
 				{
-					i = score2 % 10;
-					score2 = score2 / 10;
+					i = scoreLeft % 10;
+					scoreLeft = scoreLeft / 10;
 					// The remainder of a non-negative int is always 0 to 9. A negative score gives
 					// a negative remainder, which this clamp does not catch.
 					if (i > 9)
@@ -507,7 +507,7 @@ namespace FlickHockey
 					j = (int)digitBase + i;
 					totalWidth += m_stringTable[j].pixelSize.X;
 				}
-				while (score2 > 0);
+				while (scoreLeft > 0);
 				float halfWidth = totalWidth / 2;
 				float screenYcenter = GfxDevice.Instance.Context.Screen.Height * 0.5f;
 				if (rotation > 0 && y > screenYcenter)
@@ -555,14 +555,14 @@ namespace FlickHockey
 			int sH = s / 10;
 			s = s % 10;
 
-			HUDStringId r;
+			HUDStringId digitBase;
 			HUDStringId colon;
 			// Under 11 seconds the timer switches to the player-1 digit set and pulses. At
 			// displayTime 10.5, flashProgress is 90, |sin(-90 degrees)| is 1, and alpha is
 			// unchanged.
 			if (displayTime < 11)
 			{
-				r = HUDStringId.kP1_0;
+				digitBase = HUDStringId.kP1_0;
 				colon = HUDStringId.kP1_Colon;
 				float flashProgress = ((11f - displayTime) * 180f);
 				float flash = FMath.Abs(FMath.Sin(FMath.Radians(flashProgress-180f)));
@@ -575,13 +575,13 @@ namespace FlickHockey
 			}
 			else
 			{
-				r = HUDStringId.kP0_0;
+				digitBase = HUDStringId.kP0_0;
 				colon = HUDStringId.kP0_Colon;
 			}
 
 			// Calculate width of the three digits and the colon.			
 			float sizeX = 0;
-			HUDStringId digitId = (HUDStringId)((int)r + m);
+			HUDStringId digitId = (HUDStringId)((int)digitBase + m);
 			float digitWidth = scale * m_stringTable[(int)digitId].pixelSize.X;
 			const float colonScale = 0.7f;
 			// The minute digit advances the pen by only 70% of its width, and the colon takes 140%
@@ -589,16 +589,15 @@ namespace FlickHockey
 			float adjX = digitWidth * colonScale;
 			sizeX += adjX;
 			
-			HUDStringId colonId = colon;
 			const float colonSpaceScale = 1.4f;
-			float colonWidth = scale * colonSpaceScale * m_stringTable[(int)colonId].pixelSize.X;
+			float colonWidth = scale * colonSpaceScale * m_stringTable[(int)colon].pixelSize.X;
 			sizeX += colonWidth;
 			
-			HUDStringId digit1Id = (HUDStringId)((int)r + sH);
+			HUDStringId digit1Id = (HUDStringId)((int)digitBase + sH);
 			float digit1Width = scale * m_stringTable[(int)digit1Id].pixelSize.X;
 			sizeX += digit1Width;
 			
-			HUDStringId digit2Id = (HUDStringId)((int)r + s);
+			HUDStringId digit2Id = (HUDStringId)((int)digitBase + s);
 			float digit2Width = scale * m_stringTable[(int)digit2Id].pixelSize.X;
 			sizeX += digit2Width;
 
@@ -610,35 +609,35 @@ namespace FlickHockey
 				// Centring is based on element centres. The first element's centre sits half a
 				// digit in from the left edge of the whole time string.
 				x -= halfSizeX - (digitWidth * 0.5f);
-	            AddHUDElement((HUDStringId)((int)r + m), x, y, rotation, scale, alpha);
+	            AddHUDElement((HUDStringId)((int)digitBase + m), x, y, rotation, scale, alpha);
 				x += adjX;
 	            AddHUDElement( colon, x, y, rotation, scale, alpha );
 				x += colonWidth;
-	            AddHUDElement((HUDStringId)((int)r + sH), x, y, rotation, scale, alpha);
+	            AddHUDElement((HUDStringId)((int)digitBase + sH), x, y, rotation, scale, alpha);
 				x += digit1Width;
-	            AddHUDElement((HUDStringId)((int)r + s), x, y, rotation, scale, alpha);
+	            AddHUDElement((HUDStringId)((int)digitBase + s), x, y, rotation, scale, alpha);
 			}
 			else if (rotation > 0)
 			{
 				y += halfSizeX - (digitWidth * 0.5f);
-	            AddHUDElement((HUDStringId)((int)r + m), x, y, rotation, scale, alpha);
+	            AddHUDElement((HUDStringId)((int)digitBase + m), x, y, rotation, scale, alpha);
 				y -=  adjX;
 	            AddHUDElement ( colon, x, y, rotation, scale, alpha );
 				y -= colonWidth;
-	            AddHUDElement((HUDStringId)((int)r + sH), x, y, rotation, scale, alpha);
+	            AddHUDElement((HUDStringId)((int)digitBase + sH), x, y, rotation, scale, alpha);
 				y -= digit1Width;
-	            AddHUDElement((HUDStringId)((int)r + s), x, y, rotation, scale, alpha);
+	            AddHUDElement((HUDStringId)((int)digitBase + s), x, y, rotation, scale, alpha);
 			}
 			else
 			{
 				y += halfSizeX - (digitWidth * 0.5f);
-	            AddHUDElement((HUDStringId)((int)r + s), x, y, rotation, scale, alpha);
+	            AddHUDElement((HUDStringId)((int)digitBase + s), x, y, rotation, scale, alpha);
 				y  -= digit2Width;
-	            AddHUDElement((HUDStringId)((int)r + sH), x, y, rotation, scale, alpha);
+	            AddHUDElement((HUDStringId)((int)digitBase + sH), x, y, rotation, scale, alpha);
 				y -= digit1Width;
 	            AddHUDElement(colon, x, y, rotation, scale, alpha);
 				y -= colonWidth;
-	            AddHUDElement((HUDStringId)((int)r + m), x, y, rotation, scale, alpha);
+	            AddHUDElement((HUDStringId)((int)digitBase + m), x, y, rotation, scale, alpha);
 			}
 		}
 
@@ -1373,8 +1372,7 @@ namespace FlickHockey
 		
 	    /// <summary>
 	    /// A single quad showing the bottom-left 512x512 pixels of the font texture, used only by
-	    /// RenderTest. The first array holds positions and the second holds UVs, despite their
-	    /// names.
+	    /// RenderTest. The first array holds positions and the second holds UVs.
 	    /// </summary>
 	    private VertexBuffer BuildTestVertexBuffer()
 	    {
@@ -1384,12 +1382,12 @@ namespace FlickHockey
 	        VertexBuffer vertexBuffer = new VertexBuffer( numVertices, numIndices, VertexFormat.Float2,  VertexFormat.Float2, VertexFormat.Float );
 
 	        // Fill buffers
-	        float[]  texData = { 0, 512, 0, 0, 512, 512, 512, 0 }; // pixels
-	        float[]  positionData = { 0, 0, 0, 1, 1, 0, 1, 1}; // UVs
+	        float[]  positionData = { 0, 512, 0, 0, 512, 512, 512, 0 }; // pixels
+	        float[]  texData = { 0, 0, 0, 1, 1, 0, 1, 1}; // UVs
 	        float[]  alpha = { 1, 1, 1, 1}; // alpha
 	        ushort[]  indexData = { 0, 1, 2, 1, 3, 2 };
-	        vertexBuffer.SetVertices( 0, texData );
-	        vertexBuffer.SetVertices( 1, positionData );
+	        vertexBuffer.SetVertices( 0, positionData );
+	        vertexBuffer.SetVertices( 1, texData );
 	        vertexBuffer.SetVertices( 2, alpha );
 	        vertexBuffer.SetIndices( indexData );
 
