@@ -79,8 +79,8 @@ namespace FlickHockey
             Vector3 kUpVec = new Vector3(0.0f, 1.0f, 0.0f);
             // The forward axis points from the player's Z toward Z = 0, so each side faces the
             // centre line. If the player starts at Z = 0 this normalizes a zero vector.
-            Vector3 imVec = new Vector3(0.0f, 0.0f, -m_player.Entity().Pos().Z);
-            m_vecFwd = Vector3.Normalize(imVec);
+            Vector3 toCentre = new Vector3(0.0f, 0.0f, -m_player.Entity().Pos().Z);
+            m_vecFwd = Vector3.Normalize(toCentre);
             // With Y up, forward (0,0,-1) gives right = (1,0,0), and forward (0,0,1) gives right =
             // (-1,0,0).
             m_vecRight = Vector3.Cross(m_vecFwd, kUpVec);
@@ -329,10 +329,10 @@ namespace FlickHockey
                 float changeV = puckRefAmt / sphereMass;
                 Vector3 impVec = bouncePlane.Normal * changeV;
                 Vector3 totVec = impVec * sphereMass;
-                float posPecent = 30.0f;
+                float segmentLength = 30.0f;
                 // The next traced segment is again rescaled to 30 units in the bounced direction.
-                Vector3 imVec = posPecent * Vector3.Normalize(velVector + totVec);
-                Vector3 endPos = bouncePos + imVec;
+                Vector3 nextSegment = segmentLength * Vector3.Normalize(velVector + totVec);
+                Vector3 endPos = bouncePos + nextSegment;
 
                 curPos = bouncePos;
                 puckPath.p1 = bouncePos;
@@ -360,8 +360,8 @@ namespace FlickHockey
                     float dist;
                     // This is true when the puck is behind the centre plane, which is this
                     // player's half.
-                    bool infront = !isInfront(m_puck.Pos(), m_zPlaneCenter, out dist);
-                    if (infront)
+                    bool firstHalfField = !isInfront(m_puck.Pos(), m_zPlaneCenter, out dist);
+                    if (firstHalfField)
                     {
                         m_state = AiPlayerState.kAiStriking;
                     }
@@ -393,10 +393,9 @@ namespace FlickHockey
 			}
             else
             {
-				// The variable is named Z but holds the puck's Y. The player only moves while the
-				// puck is within 0.1 of the table height.
-				float puckZ = m_puck.Pos().Y;
-				if (puckZ < 0.1f && puckZ > -0.1f)
+				// The player only moves while the puck is within 0.1 of the table height.
+				float puckY = m_puck.Pos().Y;
+				if (puckY < 0.1f && puckY > -0.1f)
                 {
                     MoveToDesiredPos(ref m_player, m_desiredPos);
                 }
@@ -564,7 +563,7 @@ namespace FlickHockey
                 // While the puck is ahead, the player waits 6 units from centre on its own side.
                 // It tracks half the puck's X, so a puck at X = 4 puts it at X = 2.
                 float anchorZ = (player.Id() == 0) ? 6.0f : -6.0f;
-                float anchorX = puck.Pos().X * 0.5f;;
+                float anchorX = puck.Pos().X * 0.5f;
 
                 m_desiredPos = new Vector3(anchorX, 0.0f, anchorZ);
                 

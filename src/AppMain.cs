@@ -274,9 +274,6 @@ namespace FlickHockey
 		
 		static void QuerySystemCaps()
 		{
-			//get a reference to the underlying renderer
-			GraphicsContext gxContext = GfxDevice.Instance.Context;
-			
 			//do we even need an offscreen buffer?
 			if ( GfxDevice.Instance.RecommendOffScreenBuffer )
 			{
@@ -299,14 +296,13 @@ namespace FlickHockey
 			game.InvalidateTouch();
 			
 			//update touch
-			List<TouchData> touchDataButFaster = new List<TouchData>();
-			touchDataButFaster = Touch.GetData ( 0 );
+			List<TouchData> touchData = Touch.GetData ( 0 );
 			
 			//Update Front-end UI
-			UISystem.Update( touchDataButFaster );
+			UISystem.Update( touchData );
 
 			//check for no touch
-			if ( touchDataButFaster.Count == 0 )
+			if ( touchData.Count == 0 )
 			{
 				// With no touches at all, both players are released.
 				playerTouchID[0] = -1;
@@ -314,11 +310,11 @@ namespace FlickHockey
 			}
 			
 			//query touchflags
-			var localxTemp = 0;
+			var touchCount = 0;
 			bool bSetLastPlayer1 = false;
 			bool bSetLastPlayer2 = false;
 			
-			foreach ( TouchData o in touchDataButFaster ) 
+			foreach ( TouchData o in touchData ) 
 			{
 				if ( (o.Status == TouchStatus.Down) 
 					|| (o.Status == TouchStatus.Move)
@@ -394,13 +390,13 @@ namespace FlickHockey
 					
 					// At most two Down or Move touches are handled per frame. Any further touches
 					// are ignored.
-					if ( localxTemp >= 1 )
+					if ( touchCount >= 1 )
 					{
 						//only record 2 touches for now
 						break;
 					}
 					
-					localxTemp++;
+					touchCount++;
 				}
 			}
 			

@@ -158,11 +158,11 @@ namespace FlickHockey
             float a = Vector3.Dot(relA1, relA1);
             float b = 2 * Vector3.Dot(relA1, relA0);
             float cRootAB = radiusABSqr;
-            float cROotA = Vector3.Dot(relA0, relA0);
-            float c = cROotA - cRootAB;
+            float cRootA = Vector3.Dot(relA0, relA0);
+            float c = cRootA - cRootAB;
 
             // it is colliding to start with; return first result time as 0
-            if (cROotA <= cRootAB)
+            if (cRootA <= cRootAB)
             {
                 time0 = 0.0f;
                 time1 = 0.0f;

@@ -87,9 +87,9 @@ namespace FlickHockey
 			// flags.
 			m_flags |= flags;
 		}
-		public void ClearFlags(uint flgas)
+		public void ClearFlags(uint flags)
 		{
-			m_flags &= ~flgas;
+			m_flags &= ~flags;
 		}
 		public uint Flags()
 		{

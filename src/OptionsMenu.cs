@@ -718,13 +718,11 @@ namespace FlickHockey {
 
         private void onShowing (object sender, EventArgs e)
         {
-             LayoutOrientation orientation = _currentLayoutOrientation;
 
         }
 
         private void onShown (object sender, EventArgs e)
         {
-             LayoutOrientation orientation = _currentLayoutOrientation;
 
         }
 
