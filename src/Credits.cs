@@ -399,16 +399,16 @@ namespace FlickHockey
 			// FrontendScene() is looked up again on every assignment, so that scene must already
 			// exist whenever the fonts are overridden, both in the constructor and on each
 			// language change.
-			BackButton.TextFont = AppMain.FrontendScene().calibrib26;
-			Label_1.Font = AppMain.FrontendScene().calibrib60;
-			Label_2.Font = AppMain.FrontendScene().calibrib26;
-			Label_3.Font = AppMain.FrontendScene().calibrib26;
-			Label_4.Font = AppMain.FrontendScene().calibri24;
-			Label_5.Font = AppMain.FrontendScene().calibrib26;
-			Label_6.Font = AppMain.FrontendScene().calibri24;
-			Label_7.Font = AppMain.FrontendScene().calibrib26;
-			Label_8.Font = AppMain.FrontendScene().calibri24;
-			Label_9.Font = AppMain.FrontendScene().calibrib26;
+			BackButton.TextFont = AppMain.FrontendScene().openSansBold26;
+			Label_1.Font = AppMain.FrontendScene().openSansBold60;
+			Label_2.Font = AppMain.FrontendScene().openSansBold26;
+			Label_3.Font = AppMain.FrontendScene().openSansBold26;
+			Label_4.Font = AppMain.FrontendScene().openSans24;
+			Label_5.Font = AppMain.FrontendScene().openSansBold26;
+			Label_6.Font = AppMain.FrontendScene().openSans24;
+			Label_7.Font = AppMain.FrontendScene().openSansBold26;
+			Label_8.Font = AppMain.FrontendScene().openSans24;
+			Label_9.Font = AppMain.FrontendScene().openSansBold26;
 		}
 		
 		/// <summary>

@@ -34,13 +34,13 @@ namespace FlickHockey
 
 		private LayoutOrientation _currentLayoutOrientation;
 
-		public UIFont calibri16;
-		public UIFont calibri24;
-		public UIFont calibrib20;
-		public UIFont calibrib24;
-		public UIFont calibrib26;
-		public UIFont calibrib40;
-		public UIFont calibrib60;
+		public UIFont openSans16;
+		public UIFont openSans24;
+		public UIFont openSansBold20;
+		public UIFont openSansBold24;
+		public UIFont openSansBold26;
+		public UIFont openSansBold40;
+		public UIFont openSansBold60;
 
 		private UIFont singlePlayerButtonTextFont;
 		private UIFont multiPlayerButtonTextFont;
@@ -280,14 +280,14 @@ namespace FlickHockey
 			// The bundled fonts are created after InitializeWidget. The first UpdateLanguage call
 			// therefore runs while the widgets still hold the system fonts set in
 			// InitializeWidget.
-			calibri16 = new UIFont("/Application/assets/opensans.ttf", 16, FontStyle.Regular);
-            calibri24 = new UIFont("/Application/assets/opensans.ttf", 24, FontStyle.Regular);
+			openSans16 = new UIFont("/Application/assets/opensans.ttf", 16, FontStyle.Regular);
+            openSans24 = new UIFont("/Application/assets/opensans.ttf", 24, FontStyle.Regular);
 
-            calibrib20 = new UIFont("/Application/assets/opensansb.ttf", 20, FontStyle.Regular);
-            calibrib24 = new UIFont("/Application/assets/opensansb.ttf", 24, FontStyle.Regular);
-            calibrib26 = new UIFont("/Application/assets/opensansb.ttf", 26, FontStyle.Regular);
-            calibrib40 = new UIFont("/Application/assets/opensansb.ttf", 40, FontStyle.Regular);
-            calibrib60 = new UIFont("/Application/assets/opensansb.ttf", 60, FontStyle.Regular);
+            openSansBold20 = new UIFont("/Application/assets/opensansb.ttf", 20, FontStyle.Regular);
+            openSansBold24 = new UIFont("/Application/assets/opensansb.ttf", 24, FontStyle.Regular);
+            openSansBold26 = new UIFont("/Application/assets/opensansb.ttf", 26, FontStyle.Regular);
+            openSansBold40 = new UIFont("/Application/assets/opensansb.ttf", 40, FontStyle.Regular);
+            openSansBold60 = new UIFont("/Application/assets/opensansb.ttf", 60, FontStyle.Regular);
 
             // BackupFonts must run before OverrideFonts. Done the other way round, the backup
             // would capture the bundled fonts, and RestoreFonts could never bring the system fonts
@@ -362,12 +362,12 @@ namespace FlickHockey
 		
 		private void OverrideFonts()
 		{
-			SinglePlayerButton.TextFont = calibrib26;
-			MultiPlayerButton.TextFont = calibrib26;
-			OptionsButton.TextFont = calibrib26;
+			SinglePlayerButton.TextFont = openSansBold26;
+			MultiPlayerButton.TextFont = openSansBold26;
+			OptionsButton.TextFont = openSansBold26;
 
-			Label_1.Font = calibri24;
-			Label_2.Font = calibri24;
+			Label_1.Font = openSans24;
+			Label_2.Font = openSans24;
 		}
 
 		private void RestoreFonts()
@@ -383,7 +383,7 @@ namespace FlickHockey
 		public void ChangeLanguage(int languageIndex)
 		{
 			// Japanese, matching its case in ChangeSelectedLanguage, gets back the
-			// system fonts captured by BackupFonts. Every other index gets the bundled calibri
+			// system fonts captured by BackupFonts. Every other index gets the bundled Open Sans
 			// faces.
 			if (languageIndex == (int)UILanguage.Japanese)
 			{
@@ -407,7 +407,7 @@ namespace FlickHockey
 		{
 			get
 			{				
-				return (calibrib26);
+				return (openSansBold26);
 			}
 		}
 

@@ -564,8 +564,8 @@ namespace FlickHockey
 		/// </summary>
 		private void OverrideFonts ()
 		{
-			PageNameLabel.Font = AppMain.FrontendScene ().calibrib60;
-			BackButton.TextFont = AppMain.FrontendScene ().calibrib26;
+			PageNameLabel.Font = AppMain.FrontendScene ().openSansBold60;
+			BackButton.TextFont = AppMain.FrontendScene ().openSansBold26;
 		}
 
 		private void RestoreFonts ()

@@ -92,25 +92,25 @@ namespace FlickHockey
 		/// </summary>
 		private void OverrideFonts()
 		{
-			ContinueButton.TextFont = AppMain.FrontendScene().calibrib26;		
-			HighScoreTitle.Font = AppMain.FrontendScene().calibrib40;
-			position1num.Font = AppMain.FrontendScene().calibri24;
-			position2num.Font = AppMain.FrontendScene().calibri24;
-			position3num.Font = AppMain.FrontendScene().calibri24;
-			position4num.Font = AppMain.FrontendScene().calibri24;
-			position5num.Font = AppMain.FrontendScene().calibri24;			
-			position1name.Font = AppMain.FrontendScene().calibri24;
-			position2name.Font = AppMain.FrontendScene().calibri24;
-			position3name.Font = AppMain.FrontendScene().calibri24;
-			position4name.Font = AppMain.FrontendScene().calibri24;
-			position5name.Font = AppMain.FrontendScene().calibri24;			
-			position1value.Font = AppMain.FrontendScene().calibri24;
-			position2value.Font = AppMain.FrontendScene().calibri24;
-			position3value.Font = AppMain.FrontendScene().calibri24;
-			position4value.Font = AppMain.FrontendScene().calibri24;
-			position5value.Font = AppMain.FrontendScene().calibri24;			
-			CurrentScoreDisplay.Font = AppMain.FrontendScene().calibrib26;
-			NameEntryBox.Font = AppMain.FrontendScene().calibri24;
+			ContinueButton.TextFont = AppMain.FrontendScene().openSansBold26;		
+			HighScoreTitle.Font = AppMain.FrontendScene().openSansBold40;
+			position1num.Font = AppMain.FrontendScene().openSans24;
+			position2num.Font = AppMain.FrontendScene().openSans24;
+			position3num.Font = AppMain.FrontendScene().openSans24;
+			position4num.Font = AppMain.FrontendScene().openSans24;
+			position5num.Font = AppMain.FrontendScene().openSans24;			
+			position1name.Font = AppMain.FrontendScene().openSans24;
+			position2name.Font = AppMain.FrontendScene().openSans24;
+			position3name.Font = AppMain.FrontendScene().openSans24;
+			position4name.Font = AppMain.FrontendScene().openSans24;
+			position5name.Font = AppMain.FrontendScene().openSans24;			
+			position1value.Font = AppMain.FrontendScene().openSans24;
+			position2value.Font = AppMain.FrontendScene().openSans24;
+			position3value.Font = AppMain.FrontendScene().openSans24;
+			position4value.Font = AppMain.FrontendScene().openSans24;
+			position5value.Font = AppMain.FrontendScene().openSans24;			
+			CurrentScoreDisplay.Font = AppMain.FrontendScene().openSansBold26;
+			NameEntryBox.Font = AppMain.FrontendScene().openSans24;
 		}
 		
 		/// <summary>
@@ -321,7 +321,7 @@ namespace FlickHockey
 			// meaning entry is finished, so the next press leaves the screen.
 			NameEntryBox.Visible = CurrentScoreDisplay.Visible = false;
 			
-			position1name.Font = AppMain.FrontendScene().calibrib26;
+			position1name.Font = AppMain.FrontendScene().openSansBold26;
 
 			// Parallel arrays indexed by row, so row i's number, name and score get the same font.
 			Label[] playerLabel = new Label[]{position1name, position2name, position3name, position4name, position5name};
@@ -334,15 +334,15 @@ namespace FlickHockey
 			{			
 				if(i != highlightIndex)
 				{
-					playerLabel[i].Font = AppMain.FrontendScene().calibri24;	
-					numLabel[i].Font = AppMain.FrontendScene().calibri24;	
-					scoreLabel[i].Font = AppMain.FrontendScene().calibri24;	
+					playerLabel[i].Font = AppMain.FrontendScene().openSans24;	
+					numLabel[i].Font = AppMain.FrontendScene().openSans24;	
+					scoreLabel[i].Font = AppMain.FrontendScene().openSans24;	
 				}
 				else
 				{
-					playerLabel[i].Font = AppMain.FrontendScene().calibrib24;	
-					numLabel[i].Font = AppMain.FrontendScene().calibrib24;	
-					scoreLabel[i].Font = AppMain.FrontendScene().calibrib24;	
+					playerLabel[i].Font = AppMain.FrontendScene().openSansBold24;	
+					numLabel[i].Font = AppMain.FrontendScene().openSansBold24;	
+					scoreLabel[i].Font = AppMain.FrontendScene().openSansBold24;	
 				}
 				
 			}
@@ -434,7 +434,7 @@ namespace FlickHockey
 			
 			NameEntryBox.Visible = CurrentScoreDisplay.Visible = false;
 			
-			position1name.Font = AppMain.FrontendScene().calibrib26;
+			position1name.Font = AppMain.FrontendScene().openSansBold26;
 
 			Label[] playerLabel = new Label[]{position1name, position2name, position3name, position4name, position5name};
 			Label[] numLabel = new Label[]{position1num, position2num, position3num, position4num, position5num};
@@ -444,15 +444,15 @@ namespace FlickHockey
 			{			
 				if(i != highlightIndex)
 				{
-					playerLabel[i].Font = AppMain.FrontendScene().calibri24;	
-					numLabel[i].Font = AppMain.FrontendScene().calibri24;	
-					scoreLabel[i].Font = AppMain.FrontendScene().calibri24;	
+					playerLabel[i].Font = AppMain.FrontendScene().openSans24;	
+					numLabel[i].Font = AppMain.FrontendScene().openSans24;	
+					scoreLabel[i].Font = AppMain.FrontendScene().openSans24;	
 				}
 				else
 				{
-					playerLabel[i].Font = AppMain.FrontendScene().calibrib24;	
-					numLabel[i].Font = AppMain.FrontendScene().calibrib24;	
-					scoreLabel[i].Font = AppMain.FrontendScene().calibrib24;	
+					playerLabel[i].Font = AppMain.FrontendScene().openSansBold24;	
+					numLabel[i].Font = AppMain.FrontendScene().openSansBold24;	
+					scoreLabel[i].Font = AppMain.FrontendScene().openSansBold24;	
 				}
 				
 			}

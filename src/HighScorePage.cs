@@ -459,27 +459,27 @@ namespace FlickHockey
 		}
 		
 		/// <summary>
-		/// Every label gets a shared font from the frontend scene: calibrib26 for the title and
-		/// calibri24 for all fifteen row labels. The scene is fetched again for each assignment.
+		/// Every label gets a shared font from the frontend scene: openSansBold26 for the title and
+		/// openSans24 for all fifteen row labels. The scene is fetched again for each assignment.
 		/// </summary>
 		private void OverrideFonts()
 		{
-			this.PageNameLabel.Font = AppMain.FrontendScene().calibrib26;
-			this.position1num.Font = AppMain.FrontendScene().calibri24;
-			this.position2num.Font = AppMain.FrontendScene().calibri24;
-			this.position3num.Font = AppMain.FrontendScene().calibri24;
-			this.position4num.Font = AppMain.FrontendScene().calibri24;
-			this.position5num.Font = AppMain.FrontendScene().calibri24;
-			this.position1name.Font = AppMain.FrontendScene().calibri24;
-			this.position2name.Font = AppMain.FrontendScene().calibri24;
-			this.position3name.Font = AppMain.FrontendScene().calibri24;
-			this.position4name.Font = AppMain.FrontendScene().calibri24;
-			this.position5name.Font = AppMain.FrontendScene().calibri24;
-			this.position1value.Font = AppMain.FrontendScene().calibri24;
-			this.position2value.Font = AppMain.FrontendScene().calibri24;
-			this.position3value.Font = AppMain.FrontendScene().calibri24;
-			this.position4value.Font = AppMain.FrontendScene().calibri24;
-			this.position5value.Font = AppMain.FrontendScene().calibri24;
+			this.PageNameLabel.Font = AppMain.FrontendScene().openSansBold26;
+			this.position1num.Font = AppMain.FrontendScene().openSans24;
+			this.position2num.Font = AppMain.FrontendScene().openSans24;
+			this.position3num.Font = AppMain.FrontendScene().openSans24;
+			this.position4num.Font = AppMain.FrontendScene().openSans24;
+			this.position5num.Font = AppMain.FrontendScene().openSans24;
+			this.position1name.Font = AppMain.FrontendScene().openSans24;
+			this.position2name.Font = AppMain.FrontendScene().openSans24;
+			this.position3name.Font = AppMain.FrontendScene().openSans24;
+			this.position4name.Font = AppMain.FrontendScene().openSans24;
+			this.position5name.Font = AppMain.FrontendScene().openSans24;
+			this.position1value.Font = AppMain.FrontendScene().openSans24;
+			this.position2value.Font = AppMain.FrontendScene().openSans24;
+			this.position3value.Font = AppMain.FrontendScene().openSans24;
+			this.position4value.Font = AppMain.FrontendScene().openSans24;
+			this.position5value.Font = AppMain.FrontendScene().openSans24;
 		}
 		
 		/// <summary>

@@ -797,23 +797,23 @@ namespace FlickHockey {
         /// </summary>
         private void OverrideFonts()
         {
-            PageNameLabel.Font = AppMain.FrontendScene().calibrib60;
-            BackButton.TextFont = AppMain.FrontendScene().calibrib26;
-            HighScoresButton.TextFont = AppMain.FrontendScene().calibrib26;
-            CreditsButton.TextFont = AppMain.FrontendScene().calibrib26;
-            GameTypeLabel1.Font = AppMain.FrontendScene().calibrib20;
-            GameTypeLabel2.Font = AppMain.FrontendScene().calibri16;
-            GameTypeLabel3.Font = AppMain.FrontendScene().calibri16;
-            EndLabel.Font = AppMain.FrontendScene().calibrib20;
-            EndLabelLow.Font = AppMain.FrontendScene().calibri16;
-            EndLabelMid.Font = AppMain.FrontendScene().calibri16;
-            EndLabelHi.Font = AppMain.FrontendScene().calibri16;
-            ViewLabel1.Font = AppMain.FrontendScene().calibrib20;
-            ViewLabel2.Font = AppMain.FrontendScene().calibri16;
-            ViewLabel3.Font = AppMain.FrontendScene().calibri16;
-            DifficultyLabel.Font = AppMain.FrontendScene().calibri16;
-            VolumeLabel.Font = AppMain.FrontendScene().calibri16;
-            PaddleOffsetLabel.Font = AppMain.FrontendScene().calibri16;
+            PageNameLabel.Font = AppMain.FrontendScene().openSansBold60;
+            BackButton.TextFont = AppMain.FrontendScene().openSansBold26;
+            HighScoresButton.TextFont = AppMain.FrontendScene().openSansBold26;
+            CreditsButton.TextFont = AppMain.FrontendScene().openSansBold26;
+            GameTypeLabel1.Font = AppMain.FrontendScene().openSansBold20;
+            GameTypeLabel2.Font = AppMain.FrontendScene().openSans16;
+            GameTypeLabel3.Font = AppMain.FrontendScene().openSans16;
+            EndLabel.Font = AppMain.FrontendScene().openSansBold20;
+            EndLabelLow.Font = AppMain.FrontendScene().openSans16;
+            EndLabelMid.Font = AppMain.FrontendScene().openSans16;
+            EndLabelHi.Font = AppMain.FrontendScene().openSans16;
+            ViewLabel1.Font = AppMain.FrontendScene().openSansBold20;
+            ViewLabel2.Font = AppMain.FrontendScene().openSans16;
+            ViewLabel3.Font = AppMain.FrontendScene().openSans16;
+            DifficultyLabel.Font = AppMain.FrontendScene().openSans16;
+            VolumeLabel.Font = AppMain.FrontendScene().openSans16;
+            PaddleOffsetLabel.Font = AppMain.FrontendScene().openSans16;
             
         }
         
